@@ -7,6 +7,24 @@ using System.Windows.Forms;
 
 namespace belratec
 {
+    /// <summary>
+    /// What WaitWindowGui runs: the worker method with its arguments, and the cancel request.
+    /// </summary>
+    public class WaitWindow
+    {
+        public delegate void MethodInvoker<T>(T parameter1);
+
+        public EventHandler<WaitWindowEventArgs> WorkerMethod;
+        public List<object> Args = new List<object>();
+
+        public bool Cancelled { get; private set; }
+
+        public void Cancel()
+        {
+            Cancelled = true;
+        }
+    }
+
     public class WaitWindowEventArgs : EventArgs
     {
         public WaitWindowEventArgs(WaitWindow GUI, List<object> args)

@@ -5,17 +5,16 @@ using System.Threading.Tasks;
 using Windows.Devices.Bluetooth.GenericAttributeProfile;
 using System.IO;
 using Windows.Devices.Enumeration;
-using Windows.UI.Popups;
 using System.Windows.Forms;
 using System.Threading;
 using System.Collections.Concurrent;
-using Windows.Devices.Bluetooth.Rfcomm;
-using Windows.Networking.Sockets;
+using Windows.Devices.Bluetooth;
 using Windows.Storage.Streams;
 using System.Runtime.InteropServices.WindowsRuntime;
 using InTheHand.Net.Sockets;
 using InTheHand.Net.Bluetooth;
 using InTheHand.Net;
+using belratec;
 
 namespace BluetoothLE
 {
@@ -202,6 +201,114 @@ namespace BluetoothLE
             for (var i = offset; i < last; i++)
                 ReadQueue.Enqueue(buffer[i]);
 
+        }
+    }
+
+    /// <summary>
+    /// Bluetooth LE analyzers: Start lists them in the connect pane, Connect links one through its
+    /// GATT serial service, carrying the bytes through a QueueStream.
+    /// </summary>
+    public static class Ble
+    {
+        private static readonly Guid SerialService = new Guid("6e400001-b5a3-f393-e0a9-e50e24dcca9e");
+        private static readonly Guid RxCharacteristic = new Guid("6e400002-b5a3-f393-e0a9-e50e24dcca9e");
+        private static readonly Guid TxCharacteristic = new Guid("6e400003-b5a3-f393-e0a9-e50e24dcca9e");
+        private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(5);
+
+        private static DeviceWatcher _watcher;
+        private static GattDeviceService _service;
+        private static volatile bool _linked;
+
+        /// <summary>
+        /// (Re)starts watching; each analyzer found is added to the device list once.
+        /// </summary>
+        public static void Start()
+        {
+            _watcher?.Stop();
+            _watcher = DeviceInformation.CreateWatcher(BluetoothLEDevice.GetDeviceSelector());
+            _watcher.Added += (sender, info) =>
+            {
+                if (!(info.Name.Contains("DALNELOR") || info.Name.Contains("Taltalia") || info.Name.Contains("Model") || info.Name.Contains("ZENVOVAN")))
+                {
+                    return;
+                }
+                // The watcher may report before the program has finished starting.
+                for (int i = 0; i < 100 && Program.main?.cmd?.BtManager == null; i++)
+                {
+                    Thread.Sleep(100);
+                }
+                var list = Program.main?.cmd?.BtManager?.DeviceList;
+                if (list == null || list.Any(d => d.Ble?.Id == info.Id))
+                {
+                    return;
+                }
+                list.Add(new BluetoothDevice { Name = info.Name, Ble = info });
+                Program.main.ConnectDock.RefreshList();
+            };
+            _watcher.Start();
+        }
+
+        public static bool Connect(DeviceInformation info, out QueueStream stream)
+        {
+            stream = null;
+            try
+            {
+                stream = Task.Run(() => Link(info)).Result;
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.WriteLine(ex);
+            }
+            return stream != null;
+        }
+
+        private static async Task<QueueStream> Link(DeviceInformation info)
+        {
+            var device = await BluetoothLEDevice.FromIdAsync(info.Id).AsTask().TimeoutAfter(Timeout);
+            var services = await device.GetGattServicesForUuidAsync(SerialService).AsTask().TimeoutAfter(Timeout);
+            if (services.Status != GattCommunicationStatus.Success || services.Services.Count == 0)
+            {
+                return null;
+            }
+            _service = services.Services[0];
+            var rx = (await _service.GetCharacteristicsForUuidAsync(RxCharacteristic).AsTask().TimeoutAfter(Timeout)).Characteristics[0];
+            var tx = (await _service.GetCharacteristicsForUuidAsync(TxCharacteristic).AsTask().TimeoutAfter(Timeout)).Characteristics[0];
+
+            var stream = new QueueStream();
+            tx.ValueChanged += (sender, args) =>
+            {
+                var bytes = args.CharacteristicValue.ToArray();
+                stream.Recv(bytes, 0, bytes.Length);
+            };
+            if (await tx.WriteClientCharacteristicConfigurationDescriptorAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify).AsTask().TimeoutAfter(Timeout) != GattCommunicationStatus.Success)
+            {
+                return null;
+            }
+
+            // Drains what the program writes into the serial service, one LE packet at a time.
+            _linked = true;
+            new Thread(() =>
+            {
+                var packet = new byte[20];
+                while (_linked)
+                {
+                    int n = stream.Send(packet, 0, packet.Length);
+                    if (n == 0)
+                    {
+                        Thread.Sleep(1);
+                        continue;
+                    }
+                    rx.WriteValueAsync(packet.Take(n).ToArray().AsBuffer()).AsTask().TimeoutAfter(Timeout).Wait();
+                }
+            }) { IsBackground = true }.Start();
+            return stream;
+        }
+
+        public static void Disconnect()
+        {
+            _linked = false;
+            _service?.Dispose();
+            _service = null;
         }
     }
 }

@@ -1,0 +1,37 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace belratec
+{
+    /// <summary>
+    /// A tooltip that draws its text in its own Font and, unless AutoSize is set, in its own Size.
+    /// </summary>
+    public class CustomizedToolTip : ToolTip
+    {
+        public Font Font { get; set; } = SystemFonts.DefaultFont;
+        public bool AutoSize { get; set; } = true;
+        public Size Size { get; set; }
+
+        public CustomizedToolTip()
+        {
+            OwnerDraw = true;
+            Popup += OnPopup;
+            Draw += OnDraw;
+        }
+
+        private void OnPopup(object sender, PopupEventArgs e)
+        {
+            e.ToolTipSize = AutoSize
+                ? TextRenderer.MeasureText(GetToolTip(e.AssociatedControl), Font) + new Size(8, 8)
+                : Size;
+        }
+
+        private void OnDraw(object sender, DrawToolTipEventArgs e)
+        {
+            e.DrawBackground();
+            e.DrawBorder();
+            TextRenderer.DrawText(e.Graphics, e.ToolTipText, Font, Rectangle.Inflate(e.Bounds, -4, -4), ForeColor,
+                TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.WordBreak);
+        }
+    }
+}
