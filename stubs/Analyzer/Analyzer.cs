@@ -271,7 +271,8 @@ namespace Analyzer
     public class Server
     {
         private readonly TcpListener _listener;
-        public readonly Memory Memory;
+        public Memory Memory { get; set; }
+        public TextWriter Log = TextWriter.Null;
 
         public Server(int port, Memory memory)
         {
@@ -332,7 +333,7 @@ namespace Analyzer
                         {
                             reply = line.Contains("?") ? "" : null;
                         }
-                        Console.WriteLine("> " + line + (reply == null ? "" : "\n< " + (reply.Length > 200 ? reply.Substring(0, 200) + "..." : reply)));
+                        Log.WriteLine("> " + line + (reply == null ? "" : "\n< " + (reply.Length > 200 ? reply.Substring(0, 200) + "..." : reply)));
                         if (reply != null)
                         {
                             writer.WriteLine(reply);
@@ -349,6 +350,7 @@ namespace Analyzer
         public static void Main(string[] args)
         {
             var server = new Server(int.Parse(args[0]), Memory.Load(args[1]));
+            server.Log = Console.Out;
             server.Start();
             Console.WriteLine("Analyzer stand-in on 127.0.0.1:" + server.Port);
             Thread.Sleep(Timeout.Infinite);
