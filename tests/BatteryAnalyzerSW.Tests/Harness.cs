@@ -24,6 +24,7 @@ namespace belratec.Tests
         public static readonly Server Analyzer;
         private static readonly Control Marshal;
         private static int _serial;
+        private static readonly StringWriter Sent = new StringWriter();
 
         static Harness()
         {
@@ -58,9 +59,26 @@ namespace belratec.Tests
 
             Analyzer = new Server(0, new Memory());
             Analyzer.Start();
-            var socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link=/dev/ttyUSB9 tcp:127.0.0.1:{Analyzer.Port}") { UseShellExecute = false });
-            AppDomain.CurrentDomain.DomainUnload += (s, e) => socat.Kill();
+            Analyzer.Log = TextWriter.Synchronized(Sent);
+            // socat ends when the program closes the port, so it is started again each time.
+            var socat = Process.Start(new ProcessStartInfo("sh", $"-c \"while :; do socat pty,raw,echo=0,link=/dev/ttyUSB9 tcp:127.0.0.1:{Analyzer.Port} >/dev/null 2>&1; sleep 0.2; done\"") { UseShellExecute = false });
+            AppDomain.CurrentDomain.DomainUnload += (s, e) =>
+            {
+                socat.Kill();
+                Process.Start("pkill", "-f link=/dev/ttyUSB9").WaitForExit();
+            };
             Thread.Sleep(500);
+        }
+
+        /// <summary>
+        /// How many times the stand-in has received this command line.
+        /// </summary>
+        public static int Received(string line)
+        {
+            lock (Analyzer.Log)
+            {
+                return Sent.ToString().Split('\n').Count(l => l.TrimEnd('\r') == "> " + line);
+            }
         }
 
         public static void Ui(Action action) => Marshal.Invoke(action);
@@ -89,30 +107,32 @@ namespace belratec.Tests
         /// <summary>
         /// Waits for an open window with this caption and returns it.
         /// </summary>
-        public static Form WaitForm(string caption, int timeoutMs = 10000)
+        public static Form WaitForm(string caption) => WaitForm(f => f.Text == caption);
+
+        public static Form WaitForm(Func<Form, bool> match)
         {
-            var until = DateTime.Now.AddMilliseconds(timeoutMs);
-            while (DateTime.Now < until)
-            {
-                var form = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == caption));
-                if (form != null)
-                {
-                    return form;
-                }
-                Thread.Sleep(50);
-            }
-            throw new TimeoutException("No window " + caption);
+            Form form = null;
+            WaitUntil(() => (form = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f)))) != null);
+            return form;
         }
 
         /// <summary>
-        /// Answers the message box with this caption.
+        /// Answers the next message box (with this caption, if given) and returns its text.
         /// </summary>
-        public static string Answer(string caption, DialogResult result)
+        public static string Answer(string caption, DialogResult result = DialogResult.OK)
         {
-            var box = WaitForm(caption);
-            var text = Ui(() => string.Concat(box.Controls.Cast<Control>().Select(c => c.Text)));
+            var box = WaitForm(f => f.GetType().Name == "MessageBoxForm" && (caption == null || f.Text == caption));
+            var text = Field<string>(box, "msgbox_text");
             Ui(() => box.DialogResult = result);
             return text;
+        }
+
+        public static T Db<T>(Func<DB.RecEntities, T> query)
+        {
+            using (var db = new DB.RecEntities())
+            {
+                return query(db);
+            }
         }
 
         public static void WaitUntil(Func<bool> condition, int timeoutMs = 15000)
