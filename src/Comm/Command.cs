@@ -161,14 +161,19 @@ namespace belratec.Comm
                 }
                 _waitShowing = true;
             }
-            // WaitWindowShow blocks until the window closes, so it runs on a thread of its own.
+            // WaitWindowShow blocks until the window closes, so it runs on a thread of its own. A
+            // command answered within a moment shows no window.
             new Thread(() =>
             {
                 while (true)
                 {
+                    Thread.Sleep(300);
                     try
                     {
-                        Program.main.WaitWindowShow();
+                        if (RemainCommand() > 0 || !Responce)
+                        {
+                            Program.main.WaitWindowShow();
+                        }
                     }
                     catch (Exception ex)
                     {

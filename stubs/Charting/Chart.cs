@@ -11,6 +11,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace System.Windows.Forms.DataVisualization.Charting
@@ -186,6 +187,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
     public class Chart : Control, ISupportInitialize
     {
         private object _dataSource;
+        private string _bound;
         private bool _dateX;
 
         public Chart()
@@ -253,9 +255,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
         /// </summary>
         private void Layout(Size size)
         {
-            _dateX = false;
             var rows = (_dataSource as IEnumerable)?.Cast<object>().ToList() ?? new List<object>();
-            foreach (var series in Series)
+            var binding = RuntimeHelpers.GetHashCode(_dataSource) + ":" + rows.Count + ":" + string.Join(",", Series.Select(s => s.XValueMember + "/" + s.YValueMembers));
+            foreach (var series in _bound == binding ? Enumerable.Empty<Series>() : Series)
             {
                 series.Points.Clear();
                 if (string.IsNullOrEmpty(series.XValueMember) || string.IsNullOrEmpty(series.YValueMembers))
@@ -271,7 +273,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
                     {
                         continue;
                     }
-                    _dateX |= x is DateTime;
+                    _dateX = x is DateTime;
                     series.Points.Add(new DataPoint
                     {
                         XValue = x is DateTime time ? time.ToOADate() : Convert.ToDouble(x),
@@ -280,6 +282,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 }
             }
 
+            _bound = binding;
             int band = ChartAreas.Count == 0 ? 0 : size.Height / ChartAreas.Count;
             for (int i = 0; i < ChartAreas.Count; i++)
             {

@@ -127,6 +127,22 @@ namespace belratec.Tests
             return text;
         }
 
+        /// <summary>
+        /// Answers the save dialog with this path and returns the file name it suggested.
+        /// </summary>
+        public static string SaveAs(string path)
+        {
+            var dialog = WaitForm("Save As");
+            return Ui(() =>
+            {
+                var name = dialog.Controls.OfType<ComboBox>().Last(c => c.GetType() == typeof(ComboBox));
+                var suggested = name.Text;
+                name.Text = path;
+                dialog.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+                return suggested;
+            });
+        }
+
         public static T Db<T>(Func<DB.RecEntities, T> query)
         {
             using (var db = new DB.RecEntities())
