@@ -244,8 +244,8 @@ namespace belratec.Comm
         private void Write(string str)
         {
             var bytes = Encoding.UTF8.GetBytes(str);
+            // No Flush: on an LE link (QueueStream) it would drop the bytes instead of sending them.
             _stream.Write(bytes, 0, bytes.Length);
-            _stream.Flush();
         }
 
         /// <summary>
