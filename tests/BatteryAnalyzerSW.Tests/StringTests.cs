@@ -13,11 +13,7 @@ namespace belratec.Tests
     {
         private static DataGridView Grid(Form1 form) => Harness.Field<DataGridView>(form.StringList, "dataGridView1");
 
-        private static void Select(Form1 form, int row) => Harness.Ui(() =>
-        {
-            Grid(form).ClearSelection();
-            Grid(form).Rows[row].Selected = true;
-        });
+        private static void Select(Form1 form, int row) => RoundTests.Select(Grid(form), row);
 
         private static Forms.StringEdit OpenEditor(Form1 form, string handler, out IAsyncResult shown)
         {
