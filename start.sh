@@ -16,7 +16,7 @@ mkdir -p "$data"
 [ -f "$data/rec.sqlite" ] || sqlite3 "$data/rec.sqlite" < "$bin/rec.sql"
 cp "$bin"/CheckReport_*.rdlc "$data/"
 
-trap 'kill $(jobs -p) 2>/dev/null' EXIT
+trap 'kill $(jobs -p) 2>/dev/null; pkill -f link=/dev/ttyUSB9' EXIT
 mono "$here/stubs/Analyzer/bin/Debug/net48/Analyzer.exe" "$port" "${ANALYZER_DATA:-$here/stubs/Analyzer/sample.dat}" > /tmp/analyzer.log &
 gcc -shared -fPIC -O2 -o "$bin/ptyshim.so" "$here/stubs/SerialPort/ptyshim.c" -ldl
 (while true; do socat pty,raw,echo=0,link=/dev/ttyUSB9 "tcp:127.0.0.1:$port,retry=20"; sleep 0.2; done) &
