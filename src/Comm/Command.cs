@@ -219,7 +219,6 @@ namespace belratec.Comm
                         var reply = ReadLine(ReplyTimeoutMs);
                         if (reply != null)
                         {
-                            packet.Tag = reply;
                             HandleReply(packet.Str, reply);
                         }
                     }

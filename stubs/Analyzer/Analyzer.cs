@@ -306,8 +306,6 @@ namespace Analyzer
             }) { IsBackground = true }.Start();
         }
 
-        public void Stop() => _listener.Stop();
-
         private void Serve(TcpClient client)
         {
             using (client)
