@@ -11,6 +11,7 @@ namespace belratec
         public Font Font { get; set; } = SystemFonts.DefaultFont;
         public bool AutoSize { get; set; } = true;
         public Size Size { get; set; }
+        private IWin32Window _shownOn;
 
         public CustomizedToolTip()
         {
@@ -19,8 +20,18 @@ namespace belratec
             Draw += OnDraw;
         }
 
+        /// <summary>
+        /// Removes all tip texts and hides the tip last shown, which Mono's RemoveAll leaves up.
+        /// </summary>
+        public new void RemoveAll()
+        {
+            if (_shownOn != null) Hide(_shownOn);
+            base.RemoveAll();
+        }
+
         private void OnPopup(object sender, PopupEventArgs e)
         {
+            _shownOn = e.AssociatedWindow;
             e.ToolTipSize = AutoSize
                 ? TextRenderer.MeasureText(GetToolTip(e.AssociatedControl), Font) + new Size(8, 8)
                 : Size;

@@ -289,7 +289,7 @@ namespace belratec.Comm
                     var head = Regex.Match(text, "^\"(?<kind>[A-Z]+)\",(?<cnt>[0-9]+),");
                     if (head.Success)
                     {
-                        fieldsPerEntry = head.Groups["kind"].Value == "STRLIST" ? 12 : 5;
+                        fieldsPerEntry = head.Groups["kind"].Value == "STRLIST" ? 11 : 5;
                         announced = int.Parse(head.Groups["cnt"].Value);
                     }
                 }

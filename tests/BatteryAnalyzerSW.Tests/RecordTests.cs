@@ -32,7 +32,7 @@ namespace belratec.Tests
 
         /// <summary>
         /// Moves the mouse over the first point of a chart's first series and returns the text of
-        /// the tooltip that shows.
+        /// the tooltip that shows; then moves it off every point, where the tip must be gone.
         /// </summary>
         internal static string Hover(Chart chart, string handler, Control pane)
         {
@@ -42,10 +42,13 @@ namespace belratec.Tests
                 var at = chart.Series[0].Points.OrderBy(p => p.XValue).First();
                 var hit = chart.HitTest((int)Math.Round(GetPosition(at).X), (int)Math.Round(GetPosition(at).Y), false, ChartElementType.DataPoint);
                 Assert.Same(at, hit[0].Object);
-                pane.GetType().GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                    .Invoke(pane, new object[] { chart, new MouseEventArgs(MouseButtons.None, 0, (int)Math.Round(GetPosition(at).X), (int)Math.Round(GetPosition(at).Y), 0) });
-                var tip = Harness.Field<CustomizedToolTip>(pane, "_myToolTip");
-                return Harness.Field<Control>(tip, "tooltip_window").Text;
+                var move = pane.GetType().GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                move.Invoke(pane, new object[] { chart, new MouseEventArgs(MouseButtons.None, 0, (int)Math.Round(GetPosition(at).X), (int)Math.Round(GetPosition(at).Y), 0) });
+                var window = Harness.Field<Control>(Harness.Field<CustomizedToolTip>(pane, "_myToolTip"), "tooltip_window");
+                var text = window.Visible ? window.Text : null;
+                move.Invoke(pane, new object[] { chart, new MouseEventArgs(MouseButtons.None, 0, 1, 1, 0) });
+                Assert.False(window.Visible);
+                return text;
             });
         }
 
