@@ -64,6 +64,8 @@ namespace belratec.Tests
             var socat = Process.Start(new ProcessStartInfo("sh", $"-c \"while :; do socat pty,raw,echo=0,link=/dev/ttyUSB9 tcp:127.0.0.1:{Analyzer.Port} >/dev/null 2>&1; sleep 0.2; done\"") { UseShellExecute = false });
             AppDomain.CurrentDomain.DomainUnload += (s, e) =>
             {
+                // Mono's message loop can wait without a time-out, where the unload cannot end it.
+                Marshal.Invoke(new Action(Application.ExitThread));
                 socat.Kill();
                 Process.Start("pkill", "-f link=/dev/ttyUSB9").WaitForExit();
             };
