@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
+using System.Windows.Forms;
 using InTheHand.Net.Bluetooth;
 using InTheHand.Net.Sockets;
 
@@ -87,11 +88,12 @@ namespace belratec
 
 						if ( device.DeviceName.Contains("DALNELOR") || device.DeviceName.Contains("Taltalia") || device.DeviceName.Contains("Model") || device.DeviceName.Contains("ZENVOVAN") )
 						{
-							DeviceList.Add(new BluetoothDevice
+							// The list is bound to the connect pane, so it changes on the UI thread.
+							Program.main.Invoke(new MethodInvoker(() => DeviceList.Add(new BluetoothDevice
 										   {
 											   Name = device.DeviceName,
 											   Bl   = device
-										   });
+										   })));
 						}
 
 						// Runs even when the name filter added nothing.

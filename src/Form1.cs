@@ -202,8 +202,10 @@ namespace belratec
 
         private void AboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            About ab = new About();
-            ab.ShowDialog();
+            using (About ab = new About())
+            {
+                ab.ShowDialog();
+            }
         }
 
         private void ToolStripButton3_Click(object sender, EventArgs e)

@@ -47,17 +47,25 @@ namespace belratec
             else
             {
                 var hwnd = FindWindow(null, "Battery Analyzer PC S/W");
-                // The mutex is held but no window has this title, so processes whose names start
-                // with it are killed and this instance starts.
+                // The mutex is held but no window has this title, so the other processes of this
+                // program are killed and this instance starts, owning the mutex they leave.
                 if (hwnd == 0)
                 {
                     var proccess = Process.GetProcesses();
                     foreach (var proc in proccess)
                     {
-                        if (proc.ProcessName.StartsWith("Battery Analyzer PC S/W"))
+                        if (proc.ProcessName.StartsWith("BatteryAnalyzerSW") && proc.Id != Process.GetCurrentProcess().Id)
                         {
                             proc.Kill();
                         }
+                    }
+                    try
+                    {
+                        dup.WaitOne();
+                    }
+                    catch (AbandonedMutexException)
+                    {
+                        // Left by a killed instance; the wait has taken it all the same.
                     }
                     StartProgram(dup);
                 }

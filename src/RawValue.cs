@@ -54,26 +54,26 @@ namespace belratec
             exponent = 0;
             overload = 0;
             sign = 0;
-            // The range is chosen from the signed input, so any negative value lands in OHM3M.
+            // The range is chosen from the size of the input, whatever its sign.
             if (range == OHM_RANGE.NONE)
             {
-                if (f <= 0.003)
+                if (Math.Abs(f) <= 0.003)
                 {
                     range = OHM_RANGE.OHM3M;
                 }
-                else if (f <= 0.03)
+                else if (Math.Abs(f) <= 0.03)
                 {
                     range = OHM_RANGE.OHM30M;
                 }
-                else if (f <= 0.3)
+                else if (Math.Abs(f) <= 0.3)
                 {
                     range = OHM_RANGE.OHM300M;
                 }
-                else if (f <= 3)
+                else if (Math.Abs(f) <= 3)
                 {
                     range = OHM_RANGE.OHM3;
                 }
-                else if (f <= 30)
+                else if (Math.Abs(f) <= 30)
                 {
                     range = OHM_RANGE.OHM30;
                 }
@@ -159,11 +159,11 @@ namespace belratec
             // Automatic selection never picks AC_600; that range is used only when passed in.
             if (range == VOLT_RANGE.NONE)
             {
-                if (f <= 5)
+                if (Math.Abs(f) <= 5)
                 {
                     range = VOLT_RANGE.DC_5;
                 }
-                else if (f <= 50)
+                else if (Math.Abs(f) <= 50)
                 {
                     range = VOLT_RANGE.DC_50;
                 }
@@ -472,7 +472,7 @@ namespace belratec
         {
             RawValue r = new RawValue(0);
             r.overload = 0;
-            r.sign = 0;
+            r.sign = (uint)((f < 0) ? 1 : 0);
             r.unit = 14;
 
             double absf = (f < 0) ? f * -1 : f;
@@ -482,25 +482,25 @@ namespace belratec
             {
                 r.exponent = 3;
                 r.unitFactor = 4;
-                r.count = Convert.ToUInt32(f * 1000 + 0.5);
+                r.count = Convert.ToUInt32(absf * 1000 + 0.5);
             }
             else if (absf > 0.04)
             {
                 r.exponent = 1;
                 r.unitFactor = 3;
-                r.count = Convert.ToUInt32(f * 10000 + 0.5);
+                r.count = Convert.ToUInt32(absf * 10000 + 0.5);
             }
             else if (absf > 0.004)
             {
                 r.exponent = 2;
                 r.unitFactor = 3;
-                r.count = Convert.ToUInt32(f * 100000 + 0.5);
+                r.count = Convert.ToUInt32(absf * 100000 + 0.5);
             }
             else
             {
                 r.exponent = 3;
                 r.unitFactor = 3;
-                r.count = Convert.ToUInt32(f * 1000000 + 0.5);
+                r.count = Convert.ToUInt32(absf * 1000000 + 0.5);
             }
             return r;
         }

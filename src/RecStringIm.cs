@@ -75,11 +75,13 @@ namespace belratec
 
         /// <summary>
         /// Called off the UI thread once the device reply has been stored. Invoke runs each step on
-        /// the UI thread and waits, so the grid is rebound before the chart settings are applied.
+        /// the UI thread and waits, so the grid is rebound before its regenerated columns and the
+        /// chart settings are set up again.
         /// </summary>
         public void LoadRecStrImList() //로딩했음 호출하는 곳
         {
             this.Invoke(new MethodInvoker(DataGridRefresh));
+            this.Invoke(new MethodInvoker(InitializeDataGrid));
             this.Invoke(new MethodInvoker(InitializeRoundChart));
         }
 
@@ -626,7 +628,13 @@ namespace belratec
             _myToolTip.AutoSize = false;
             _myToolTip.Size = new Size(240, 70);
 
-            // Each call adds custom labels and strip lines again to the same axes.
+            // Each call replaces the custom labels and strip lines of both areas.
+            foreach (var area in chartRound.ChartAreas)
+            {
+                area.AxisY.CustomLabels.Clear();
+                area.AxisY2.CustomLabels.Clear();
+                area.AxisY2.StripLines.Clear();
+            }
             InitRoundImpeChart(im, up2, up1);
             InitRoundVoltChart(lo, vo);
         }
@@ -768,8 +776,7 @@ namespace belratec
                                                 (x.StringIdx == _sIdx))
                                             .Load();
                     // Needs a BString row and a BRound row for this device, string and round. If
-                    // either is missing, the index throws and the failure is only written to the
-                    // console.
+                    // either is missing, the index throws and the failure is shown.
                     stringInfo = db.BString.Local.ToBindingList()[0];
                 }
                 using (var db = new RecEntities())
@@ -787,6 +794,7 @@ namespace belratec
             catch (Exception e)
             {
                 Console.WriteLine(e);
+                MessageBox.Show(e.Message);
             }
         }
 

@@ -86,8 +86,10 @@ namespace belratec
         public void LoadRecStrImList()
         {
             // Invoke lets a non-UI thread trigger the reload. It blocks the caller until the grid
-            // has been rebound and needs the window handle to exist.
+            // has been rebound and its regenerated columns set up again, and needs the window
+            // handle to exist.
             Invoke(new MethodInvoker(DataGridRefresh));
+            Invoke(new MethodInvoker(InitializeDataGrid));
         }
 
         private void DataGridRefresh()
@@ -478,11 +480,10 @@ namespace belratec
                     if (test.Object is DataPoint dp)
                     {
                         var dpXDouble = dp.XValue;
-                        var time = DateTime.FromOADate(dpXDouble);
-                        // Each hovered point is mapped back to its record by exact Time equality
-                        // after the OADate round trip. First needs a match, and when two records
-                        // share a time it returns the earlier one in RoundIdx order.
-                        var targetRecIm = data.First(x => x.Time == time);
+                        // Each hovered point is mapped back to its record by its Time in the
+                        // chart's OADate form. When two records share a time, First returns the
+                        // earlier one in RoundIdx order.
+                        var targetRecIm = data.First(x => x.Time.ToOADate() == dpXDouble);
 
                         var tipText = "Round " + targetRecIm.RoundIdx
                                       + "\r\n" + targetRecIm.Impedance + " / " + targetRecIm.Volt + " / " + targetRecIm.Temp
@@ -538,7 +539,8 @@ namespace belratec
         }
 
         /// <summary>
-        /// Any exception while loading or saving is written to the console and not rethrown.
+        /// Any exception while loading or saving is written to the console, shown to the user and
+        /// not rethrown.
         /// </summary>
         private void Export(string savePath)
         {
@@ -556,13 +558,16 @@ namespace belratec
                     targetString = b[0];
                 }
 
-                XLWorkbook workbook = new XLWorkbook();
-                MakeCellSheet(workbook, targetString, _cellIdx);
-                workbook.SaveAs(savePath);
+                using (XLWorkbook workbook = new XLWorkbook())
+                {
+                    MakeCellSheet(workbook, targetString, _cellIdx);
+                    workbook.SaveAs(savePath);
+                }
             }
             catch (Exception e)
             {
                 Console.WriteLine(e);
+                MessageBox.Show(e.Message);
             }
         }
 
@@ -796,6 +801,8 @@ namespace belratec
         {
             if (disposing && components != null)
                 components.Dispose();
+            if (disposing)
+                _myToolTip.Dispose();
             base.Dispose(disposing);
         }
 

@@ -493,8 +493,7 @@ namespace belratec
 				{
 					db.BString.Where(x => x.DevSerialNum == Program.main.cmd.CurrentDevSerialNum && x.StringIdx == _sIdx).Load();
 					// Throws when no BString row exists for this device and string. The catch
-					// below only writes to the console, so nothing is saved and no message is
-					// shown.
+					// below shows the failure, and nothing is saved.
 					bs = db.BString.Local.ToBindingList()[0];
 				}
 
@@ -569,6 +568,7 @@ namespace belratec
 			catch (Exception e)
 			{
 				Console.WriteLine(e);
+				MessageBox.Show(e.Message);
 			}
 		}
 

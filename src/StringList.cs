@@ -227,7 +227,7 @@ namespace belratec
             CellFormatingVolt(sender, e, "VoltLo");
 
             // VaModTime 
-            if (((DataGridView)sender).Columns[e.ColumnIndex].DataPropertyName == "VaModTime")
+            if (((DataGridView)sender).Columns[e.ColumnIndex].DataPropertyName == "VaModTime" && e.RowIndex >= 0)
             {
                 DataGridViewRow row = dataGridView1.Rows[e.RowIndex];
                 BString p = (BString)row.DataBoundItem;
@@ -399,8 +399,8 @@ namespace belratec
             }
             catch (Exception ex)
             {
-                // Export failures are only written to the console, and the user gets no message.
                 Console.WriteLine(ex);
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -502,6 +502,8 @@ namespace belratec
                 worker.WorkerReportsProgress = true;
                 worker.WorkerSupportsCancellation = true;
                 worker.DoWork += new DoWorkEventHandler(SyncAll);
+                // A failure is shown, unless the pane was closed (by Disconnect) under the sync.
+                worker.RunWorkerCompleted += (s, args) => { if (args.Error != null && !IsDisposed) MessageBox.Show(args.Error.Message); };
                 worker.RunWorkerAsync();
             }
         }
@@ -530,22 +532,25 @@ namespace belratec
 
             // 라운드 목록 및 임피던스 정보 가져오기
             Program.main.WaitWin.Msg = belratec.Properties.Resources.StringList_SyncAll_슬롯_정보_새로고치는_중___;
-            foreach (DataGridViewRow row in dataGridView1.Rows)
+            this.Invoke(new MethodInvoker(delegate ()
             {
-                BString str = (BString)row.DataBoundItem;
-
-                // 라운드 목록
-                if (str.ModTime > str.TransferTime)
+                foreach (DataGridViewRow row in dataGridView1.Rows)
                 {
-                    Program.main.cmd.SendCommand("MEMory:DATA:ROUNd? " + ((int)str.StringIdx).ToString() + "\r\n");
-                }
+                    BString str = (BString)row.DataBoundItem;
 
-                // 라운드 가상 임피던스
-                if (str.VaModTime > str.VaTransferTime || str.VaTransferTime == DateTime.MinValue)
-                {
-                    Program.main.cmd.SendCommand("MEMory:DATA:REC:STRing:VA? " + ((int)str.StringIdx).ToString() + "\r\n");
+                    // 라운드 목록
+                    if (str.ModTime > str.TransferTime)
+                    {
+                        Program.main.cmd.SendCommand("MEMory:DATA:ROUNd? " + ((int)str.StringIdx).ToString() + "\r\n");
+                    }
+
+                    // 라운드 가상 임피던스
+                    if (str.VaModTime > str.VaTransferTime || str.VaTransferTime == DateTime.MinValue)
+                    {
+                        Program.main.cmd.SendCommand("MEMory:DATA:REC:STRing:VA? " + ((int)str.StringIdx).ToString() + "\r\n");
+                    }
                 }
-            }
+            }));
             while (Program.main.cmd.TxQueLen() > 0 || Program.main.cmd.Responce == false)
             {
                 System.Threading.Thread.Sleep(50);

@@ -154,9 +154,13 @@ namespace belratec
                 // any progress is reported.
                 if (procVal != val)
                 {
-                    timer1.Stop();
-                    timer1.Interval = 3000;
-                    timer1.Start();
+                    // The timer belongs to the UI thread, so it is restarted there.
+                    this.Invoke(new MethodInvoker(() =>
+                    {
+                        timer1.Stop();
+                        timer1.Interval = 3000;
+                        timer1.Start();
+                    }));
                     procVal = val;
                 }
 

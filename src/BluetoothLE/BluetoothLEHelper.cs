@@ -83,19 +83,15 @@ namespace BluetoothLE
             if (buffer == null)
                 throw new ArgumentNullException("buffer");
 
-            if (buffer.Length < count)
+            if (buffer.Length - offset < count)
                 throw new Exception("buffer length is less that the specified count");
 
-            var j = 0;
             var i = 0;
 
             byte value;
             while (i < count && ReadQueue.TryDequeue(out value))
             {
-                if (j >= offset)
-                    buffer[i++] = value;
-
-                ++j;
+                buffer[offset + i++] = value;
             }
 
             // The short sleep keeps callers that poll an empty queue from spinning at full CPU.
@@ -177,19 +173,15 @@ namespace BluetoothLE
             if (buffer == null)
                 throw new ArgumentNullException("buffer");
 
-            if (buffer.Length < count)
+            if (buffer.Length - offset < count)
                 throw new Exception("buffer length is less that the specified count");
 
-            var j = 0;
             var i = 0;
 
             byte value;
             while (i < count && WriteQueue.TryDequeue(out value))
             {
-                if (j >= offset)
-                    buffer[i++] = value;
-
-                ++j;
+                buffer[offset + i++] = value;
             }
             return i;
         }
@@ -242,7 +234,7 @@ namespace BluetoothLE
                 {
                     return;
                 }
-                list.Add(new BluetoothDevice { Name = info.Name, Ble = info });
+                Program.main.Invoke(new MethodInvoker(() => list.Add(new BluetoothDevice { Name = info.Name, Ble = info })));
                 Program.main.ConnectDock.RefreshList();
             };
             _watcher.Start();

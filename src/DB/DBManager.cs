@@ -453,10 +453,6 @@ namespace belratec.DB
                     {
                         ctx.BRecIm.Add(bline);
                     }
-                    // This commits the round's TransferTime in a separate context before the
-                    // readings below are saved. The string-state check it triggers does not depend
-                    // on the readings.
-                    DBManager.BRoundSetTransferTime(Program.main.cmd.CurrentDevSerialNum, sidx, ridx);
                 }
                 finally
                 {
@@ -464,6 +460,8 @@ namespace belratec.DB
                 }
                 ctx.SaveChanges();
             }
+            // The round counts as transferred only once its readings are saved.
+            DBManager.BRoundSetTransferTime(Program.main.cmd.CurrentDevSerialNum, sidx, ridx);
         }
 
         /// <summary>
@@ -674,7 +672,7 @@ namespace belratec.DB
                     {
                         bitem.ImMicro = 0;
                     }
-                    smch = Regex.Match(bitem.Volt, "(?<num>[0-9\\.]+)\\s*V");
+                    smch = Regex.Match(bitem.Volt, "(?<num>-?[0-9\\.]+)\\s*V");
                     if (smch.Success)
                     {
                         double n = double.Parse(smch.Groups["num"].Value, CultureInfo.InvariantCulture);
@@ -686,7 +684,7 @@ namespace belratec.DB
                     {
                         bitem.VoltMilli = 0;
                     }
-                    smch = Regex.Match(bitem.Temp, "(?<num>[0-9\\.]+)\\s*℃");
+                    smch = Regex.Match(bitem.Temp, "(?<num>-?[0-9\\.]+)\\s*℃");
                     if (smch.Success)
                     {
                         double n = double.Parse(smch.Groups["num"].Value, CultureInfo.InvariantCulture);
@@ -696,7 +694,7 @@ namespace belratec.DB
                     }
                     else
                     {
-                        smch = Regex.Match(bitem.Temp, "(?<num>[0-9\\.]+)℉");
+                        smch = Regex.Match(bitem.Temp, "(?<num>-?[0-9\\.]+)℉");
                         if (smch.Success)
                         {
                             double n = double.Parse(smch.Groups["num"].Value, CultureInfo.InvariantCulture);
@@ -754,7 +752,7 @@ namespace belratec.DB
                     Match smch;
                     // The number must sit directly before V or A. Values are scaled by 1000, so
                     // 1.5 A gives 1500 and 12.5 V gives 12500.
-                    smch = Regex.Match(bitem.Main, "(?<num>[0-9\\.]+)(V|A)");
+                    smch = Regex.Match(bitem.Main, "(?<num>-?[0-9\\.]+)(V|A)");
                     if (smch.Success)
                     {
                         double n = double.Parse(smch.Groups["num"].Value, CultureInfo.InvariantCulture);
@@ -765,7 +763,7 @@ namespace belratec.DB
                     {
                         bitem.MainMilli = 0;
                     }
-                    smch = Regex.Match(bitem.Sub, "(?<num>[0-9\\.]+)(V|A)");
+                    smch = Regex.Match(bitem.Sub, "(?<num>-?[0-9\\.]+)(V|A)");
                     if (smch.Success)
                     {
                         double n = double.Parse(smch.Groups["num"].Value, CultureInfo.InvariantCulture);

@@ -77,17 +77,17 @@ namespace belratec.Forms
 
         private void buttonOk_Click(object sender, EventArgs e)
         {
-            UTF8Encoding utf8 = new UTF8Encoding();
-            // The limit counts UTF-8 bytes, not characters, and a Hangul syllable takes three
-            // bytes.
-            if (utf8.GetByteCount(textBoxName.Text) > 31)
+            // The limit counts bytes of the Korean code page (949), not characters: 31 letters
+            // or 15 Hangul syllables, two bytes each.
+            Encoding korean = Encoding.GetEncoding(949);
+            if (korean.GetByteCount(textBoxName.Text) > 31)
             {
                 MessageBox.Show(Properties.Resources.StringEdit_buttonOk_Click_이름이_너무_깁니다__제한__한글15자_영문31자);
 
                 return;
             }
             // The same byte rule applies to the model, with a 15-byte limit.
-            if (utf8.GetByteCount(textBoxModel.Text) > 15)
+            if (korean.GetByteCount(textBoxModel.Text) > 15)
             {
                 MessageBox.Show(Properties.Resources.StringEdit_buttonOk_Click_모델명이_너무_깁니다__제한__한글7자_영문15자);
 

@@ -173,6 +173,8 @@ namespace belratec.Forms
             // and disconnects.
             tm.Interval = 5000;
             tm.Enabled = true;
+            // Attached once, however often the button is clicked.
+            tm.Tick -= timerExpire;
             tm.Tick += timerExpire;
 
             Msg = Resources.Wait_button1_Click_취소_하는_중___;

@@ -22,12 +22,14 @@ namespace belratec.Tests
 
         /// <summary>
         /// Opens the window and waits until discovery and the LE watcher have listed the
-        /// analyzers.
+        /// analyzers; the list is bound to the connect pane, so it may change on its thread only.
         /// </summary>
         private static Form1 Discover()
         {
+            Control.CheckForIllegalCrossThreadCalls = true;
             var form = Harness.Open();
             Harness.WaitUntil(() => form.cmd.BtManager.DeviceList.Count == 3);
+            Control.CheckForIllegalCrossThreadCalls = false;
             Harness.Ui(() => Harness.Click(form.ConnectDock, "toolStripButton4_Click"));
             return form;
         }
@@ -83,6 +85,22 @@ namespace belratec.Tests
             Assert.Equal(2, Harness.Ui(() => RoundTests.Grid(form.RoundLists.Single(), "dataGridViewRound").Rows.Count));
             Harness.Ui(() => Harness.Click(form, "ToolStripConnect_Click"));
             Harness.Close(form);
+        }
+
+        /// <summary>
+        /// C3: the LE link's stream reads and sends at the offset it is given.
+        /// </summary>
+        [Fact]
+        public void LeStreamKeepsOffsets()
+        {
+            var stream = new BluetoothLE.QueueStream();
+            var buffer = new byte[5];
+            stream.Recv(new byte[] { 1, 2, 3 }, 0, 3);
+            Assert.Equal(3, stream.Read(buffer, 2, 3));
+            Assert.Equal(new byte[] { 0, 0, 1, 2, 3 }, buffer);
+            stream.Write(new byte[] { 4, 5 }, 0, 2);
+            Assert.Equal(2, stream.Send(buffer, 3, 2));
+            Assert.Equal(new byte[] { 0, 0, 1, 4, 5 }, buffer);
         }
 
         /// <summary>

@@ -21,6 +21,12 @@ namespace belratec.Tests
             var rounds = RoundTests.OpenRounds(out var form);
             Harness.Ui(() => Harness.Click(rounds, "toolStripButton5_Click"));
             Harness.Idle(form);
+            // A stored time finer than the chart's millisecond still finds its record.
+            Harness.Db(db =>
+            {
+                db.BRecIm.Single(r => r.DevSerialNum == form.cmd.CurrentDevSerialNum && r.StringIdx == 1 && r.RoundIdx == 1 && r.CellIdx == 3).Time += TimeSpan.FromTicks(3000);
+                return db.SaveChanges();
+            });
             Harness.Ui(() => form.ShowRecImCellList(1, "Bank A", 3, false));
             var cell = form.RecCellLists.Single();
             var grid = RoundTests.Grid(cell, "dataGridViewCell");
@@ -49,6 +55,11 @@ namespace belratec.Tests
             Assert.StartsWith("[CellChart]_Bank A_3_", Harness.SaveAs(picture));
             Harness.End(click);
             Assert.True(new FileInfo(picture).Length > 1000);
+            RoundTests.ExportFails(cell);
+
+            Harness.Ui(() => form.cmd.SendCommand("MEMory:DATA:REC:STRing:IM? 1,2\r\n"));
+            Harness.Idle(form);
+            Assert.False(Harness.Ui(() => grid.Columns["ImMicro"].Visible));
             Harness.Close(form);
         }
     }

@@ -73,6 +73,7 @@ namespace belratec.Tests
             RoundTests.Confirm(records, "toolStripButtonDelete_Click", "Delete record");
             Harness.Idle(form);
             Assert.Equal(7, Harness.Ui(() => grid.Rows.Count));
+            Assert.False(Harness.Ui(() => grid.Columns["DevSerialNum"].Visible));
             Assert.DoesNotContain(Harness.Analyzer.Memory.String(1).Rounds.Single(r => r.Idx == 1).Cells, c => c.Idx == 5);
             Harness.Close(form);
         }
@@ -126,6 +127,7 @@ namespace belratec.Tests
             {
                 Assert.Equal(": 1 pcs", book.Worksheet("1").Cell("G5").GetString());
             }
+            RoundTests.ExportFails(records);
 
             Harness.Ui(() => Harness.Field<TabControl>(records, "tabControl1").SelectedIndex = 1);
             var picture = Path.Combine(Harness.DataDir, "chart.png");

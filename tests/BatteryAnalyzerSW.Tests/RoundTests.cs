@@ -42,6 +42,19 @@ namespace belratec.Tests
             pane.GetType().GetMethod("Export", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pane, new object[] { path }));
 
         /// <summary>
+        /// Exports into a folder that cannot be made (a file has its name): the user is told why,
+        /// and no file is written.
+        /// </summary>
+        internal static void ExportFails(object pane)
+        {
+            var path = Path.Combine(Harness.DataDir, "rec.sqlite", "export.xlsx");
+            var export = Harness.Begin(() => pane.GetType().GetMethod("Export", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pane, new object[] { path }));
+            Assert.NotEmpty(Harness.Answer(null));
+            Harness.End(export);
+            Assert.False(File.Exists(path));
+        }
+
+        /// <summary>
         /// R2: download all fetches every pending round's records and the rounds turn green.
         /// </summary>
         [Fact]
@@ -133,6 +146,7 @@ namespace belratec.Tests
                 Assert.Equal(new[] { ": 5 pcs", ": 2 pcs", ": 1 pcs" }, new[] { "G3", "G4", "G5" }.Select(c => first.Cell(c).GetString()));
                 Assert.Equal("Fail", first.Cell("G16").GetString());
             }
+            ExportFails(rounds);
             Harness.Close(form);
         }
     }

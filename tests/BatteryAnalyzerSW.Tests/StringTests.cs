@@ -69,6 +69,9 @@ namespace belratec.Tests
                 Assert.Equal("04.00mΩ", row.Cells["ImRef"].FormattedValue);
                 Assert.Equal("12.00 V", row.Cells["VoltRef"].FormattedValue);
                 Assert.NotNull(row.Cells["VaModTime"].FormattedValue);
+                // The header cell is formatted as well, with row index -1.
+                var header = new DataGridViewCellFormattingEventArgs(Grid(form).Columns["VaModTime"].Index, -1, "V·A modified", typeof(string), new DataGridViewCellStyle());
+                form.StringList.GetType().GetMethod("dataGridView1_CellFormatting", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form.StringList, new object[] { Grid(form), header });
                 Assert.Equal(DrawUtil.Blend(Color.Green, Color.White, 85), row.DefaultCellStyle.BackColor);
             });
             Harness.Close(form);
@@ -181,7 +184,21 @@ namespace belratec.Tests
                 Assert.Equal("06.00mΩ", sheet.Cell("G4").GetString());
                 Assert.Equal("1.800 V", sheet.Cell("J5").GetString());
             }
+            RoundTests.ExportFails(form.StringList);
             Harness.Close(form);
+        }
+
+        /// <summary>
+        /// T1: a negative value keeps its sign and takes the range of its size, so it fits the
+        /// 18-bit count of the packed word.
+        /// </summary>
+        [Fact]
+        public void NegativeValuesKeepSignAndRange()
+        {
+            double Packed(RawValue v) => new RawValue(BitConverter.ToUInt32(v.ToBytes(), 0)).ValueToFloat();
+            Assert.Equal(-300, Packed(new RawValue(-300, RawValue.VOLT_RANGE.NONE, false)), 6);
+            Assert.Equal(-0.5, Packed(new RawValue(-0.5, RawValue.OHM_RANGE.NONE, false)), 6);
+            Assert.Equal(-0.05, Packed(RawValue.FloatToImpeValue(-0.05)), 6);
         }
     }
 }

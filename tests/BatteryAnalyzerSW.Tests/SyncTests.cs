@@ -91,21 +91,21 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// Units and times in replies: ohms and milliohms, volts, Celsius and Fahrenheit, V·A
-        /// values, an impossible V·A time read as never modified, and the \u form.
+        /// Units and times in replies: ohms and milliohms, volts, Celsius and Fahrenheit, negative
+        /// readings, V·A values, an impossible V·A time read as never modified, and the \u form.
         /// </summary>
         [Fact]
         public void RepliesParsed()
         {
-            var cells = DBManager.GetBRecImListFromResponse("\"RECLIST\",2,\"C1\",\"1.25\\u03a9\",\"3.5V\",\"77\\u2109\",\"24/01/02 03:04:05\",\"C2\",\"12.5m\\u03a9\",\"2V\",\"25.5\\u2103\",\"24/01/02 03:04:06\"", 4, 2, 2);
+            var cells = DBManager.GetBRecImListFromResponse("\"RECLIST\",2,\"C1\",\"1.25\\u03a9\",\"3.5V\",\"77\\u2109\",\"24/01/02 03:04:05\",\"C2\",\"12.5m\\u03a9\",\"-2V\",\"-5.5\\u2103\",\"24/01/02 03:04:06\"", 4, 2, 2);
             Assert.Equal(new long[] { 1250000, 12500 }, cells.Select(c => c.ImMicro));
-            Assert.Equal(new long[] { 250, 255 }, cells.Select(c => c.TempCenti));
-            Assert.Equal(new long[] { 3500, 2000 }, cells.Select(c => c.VoltMilli));
+            Assert.Equal(new long[] { 250, -55 }, cells.Select(c => c.TempCenti));
+            Assert.Equal(new long[] { 3500, -2000 }, cells.Select(c => c.VoltMilli));
             Assert.Equal(new DateTime(2024, 1, 2, 3, 4, 5), cells[0].Time);
             Assert.Equal("77℉", cells[0].Temp);
 
-            var va = DBManager.GetBRecVaListFromResponse("\"VALIST\",1,\"R3\",\"DCA\",\"1.5A\",\"12.5V\",\"24/01/02 03:04:05\"", 4, 1).Single();
-            Assert.Equal((3L, 1500L, 12500L), (va.Idx, va.MainMilli, va.SubMilli));
+            var va = DBManager.GetBRecVaListFromResponse("\"VALIST\",1,\"R3\",\"DCA\",\"-1.5A\",\"12.5V\",\"24/01/02 03:04:05\"", 4, 1).Single();
+            Assert.Equal((3L, -1500L, 12500L), (va.Idx, va.MainMilli, va.SubMilli));
 
             var strings = DBManager.GetBStringListFromResponse("\"STRLIST\",1,\"STR7\",\"\\uc804\",\"M\",4,1,2,3,4,5,\"24/01/02 03:04:05\",\"24/00/02 03:04:05\"");
             Assert.Equal("전", strings.Single().Name);
