@@ -48,7 +48,7 @@ namespace belratec.Tests
         internal static void ExportFails(object pane)
         {
             var path = Path.Combine(Harness.DataDir, "rec.sqlite", "export.xlsx");
-            var export = Harness.Begin(() => pane.GetType().GetMethod("Export", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pane, new object[] { path }));
+            var export = Harness.Begin(() => Export(pane, path));
             Assert.NotEmpty(Harness.Answer(null));
             Harness.End(export);
             Assert.False(File.Exists(path));
