@@ -376,14 +376,15 @@ namespace belratec.Comm
         }
 
         /// <summary>
-        /// Runs a pane's own refresh when the pane is open; a pane never shown has no handle to
-        /// invoke on.
+        /// Runs a pane's own refresh on the UI thread when the pane is open; a pane never shown
+        /// has no handle to invoke on. The main window invokes it, as Mono answers InvokeRequired
+        /// false for a docked pane on another thread, and the refresh then raced the pane's Load.
         /// </summary>
         private static void Refresh(Control pane, MethodInvoker load)
         {
             if (pane != null && pane.IsHandleCreated && !pane.IsDisposed)
             {
-                load();
+                Program.main.Invoke(load);
             }
         }
     }

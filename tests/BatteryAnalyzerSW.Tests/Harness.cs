@@ -24,6 +24,7 @@ namespace belratec.Tests
         public static readonly Server Analyzer;
         private static readonly Control Marshal;
         private static int _serial;
+        private static Exception _uiError;
         private static readonly StringWriter Sent = new StringWriter();
 
         static Harness()
@@ -47,6 +48,9 @@ namespace belratec.Tests
             var ui = new Thread(() =>
             {
                 Application.EnableVisualStyles();
+                // Mono ends the message loop on an exception that no handler takes, and every
+                // later test would wait on it; Close throws it in the test that caused it.
+                Application.ThreadException += (s, e) => _uiError = e.Exception;
                 marshal = new Control();
                 marshal.CreateControl();
                 ready.Set();
@@ -171,6 +175,7 @@ namespace belratec.Tests
         /// </summary>
         public static Form1 Open()
         {
+            _uiError = null;
             return Ui(() =>
             {
                 var form = new Form1();
@@ -183,6 +188,10 @@ namespace belratec.Tests
         public static void Close(Form1 form)
         {
             Ui(() => form.Close());
+            if (_uiError != null)
+            {
+                throw new InvalidOperationException("The UI thread threw.", _uiError);
+            }
         }
 
         /// <summary>
