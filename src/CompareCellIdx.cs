@@ -14,8 +14,8 @@ internal class CompareCellIdx : IEqualityComparer<BRecIm>
 	}
 
 
-	public int GetHashCode(BRecIm codeh)
+	public int GetHashCode(BRecIm obj)
 	{
-		return codeh.CellIdx.GetHashCode();
+		return obj.CellIdx.GetHashCode();
 	}
 }

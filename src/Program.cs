@@ -51,8 +51,8 @@ namespace belratec
                 // program are killed and this instance starts, owning the mutex they leave.
                 if (hwnd == 0)
                 {
-                    var proccess = Process.GetProcesses();
-                    foreach (var proc in proccess)
+                    var processes = Process.GetProcesses();
+                    foreach (var proc in processes)
                     {
                         if (proc.ProcessName.StartsWith("BatteryAnalyzerSW") && proc.Id != Process.GetCurrentProcess().Id)
                         {

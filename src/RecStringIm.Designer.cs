@@ -138,7 +138,7 @@ namespace belratec
             // 
             resources.ApplyResources(this.toolStripButtonRefresh, "toolStripButtonRefresh");
             this.toolStripButtonRefresh.Name = "toolStripButtonRefresh";
-            this.toolStripButtonRefresh.Click += new System.EventHandler(this.toolStripButton3_Click);
+            this.toolStripButtonRefresh.Click += new System.EventHandler(this.toolStripButtonRefresh_Click);
             // 
             // toolStripButtonDelete
             // 
@@ -183,7 +183,7 @@ namespace belratec
             series2.Name = "SeriesVo";
             this.chartRound.Series.Add(series1);
             this.chartRound.Series.Add(series2);
-            this.chartRound.Click += new System.EventHandler(this.chartInrush_Click);
+            this.chartRound.Click += new System.EventHandler(this.chartRound_Click);
             this.chartRound.MouseMove += new System.Windows.Forms.MouseEventHandler(this.chartRound_MouseMove);
             // 
             // toolStrip3

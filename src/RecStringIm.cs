@@ -711,7 +711,7 @@ namespace belratec
 
         }
 
-        private void toolStripButton3_Click(object sender, EventArgs e)
+        private void toolStripButtonRefresh_Click(object sender, EventArgs e)
         {
             Program.main.cmd.SendCommand("MEMory:DATA:REC:STRing:IM? " + _sIdx + "," + _roundIdx + "\r\n");
         }
@@ -822,7 +822,7 @@ namespace belratec
             ReportRefresh();
         }
 
-        private void chartInrush_Click(object sender, EventArgs e)
+        private void chartRound_Click(object sender, EventArgs e)
         {
 
         }

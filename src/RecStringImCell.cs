@@ -208,7 +208,7 @@ namespace belratec
 
         
 
-        private void RecStringImCell_Load_1(object sender, EventArgs e)
+        private void RecStringImCell_Load(object sender, EventArgs e)
         {
             // Chart setup runs before the data is bound, so each series already has its X and Y
             // member names and its axis ranges when the chart gets its data source.
@@ -970,7 +970,7 @@ namespace belratec
             DockAreas = DockAreas.Float | DockAreas.Document;
             Name = "RecStringImCell";
             FormClosed += RecStringImCell_FormClosed;
-            Load += RecStringImCell_Load_1;
+            Load += RecStringImCell_Load;
             tabControl1.ResumeLayout(false);
             tabPage3.ResumeLayout(false);
             tabPage3.PerformLayout();

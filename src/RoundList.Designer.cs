@@ -89,13 +89,13 @@ namespace belratec
             // 
             resources.ApplyResources(this.toolStripButtonRefresh, "toolStripButtonRefresh");
             this.toolStripButtonRefresh.Name = "toolStripButtonRefresh";
-            this.toolStripButtonRefresh.Click += new System.EventHandler(this.toolStripButton2_Click);
+            this.toolStripButtonRefresh.Click += new System.EventHandler(this.toolStripButtonRefresh_Click);
             // 
             // toolStripButtonUpdateAllRound
             // 
             resources.ApplyResources(this.toolStripButtonUpdateAllRound, "toolStripButtonUpdateAllRound");
             this.toolStripButtonUpdateAllRound.Name = "toolStripButtonUpdateAllRound";
-            this.toolStripButtonUpdateAllRound.Click += new System.EventHandler(this.toolStripButton5_Click);
+            this.toolStripButtonUpdateAllRound.Click += new System.EventHandler(this.toolStripButtonUpdateAllRound_Click);
             // 
             // toolStripButtonDelete
             // 
@@ -107,7 +107,7 @@ namespace belratec
             // 
             resources.ApplyResources(this.toolStripButton5, "toolStripButton5");
             this.toolStripButton5.Name = "toolStripButton5";
-            this.toolStripButton5.Click += new System.EventHandler(this.toolStripButton5_Click_1);
+            this.toolStripButton5.Click += new System.EventHandler(this.toolStripButton5_Click);
             // 
             // tabPageCell
             // 
@@ -137,7 +137,7 @@ namespace belratec
             resources.ApplyResources(this.dataGridViewRound, "dataGridViewRound");
             this.dataGridViewRound.Name = "dataGridViewRound";
             this.dataGridViewRound.RowTemplate.Height = 23;
-            this.dataGridViewRound.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView1_CellDoubleClick);
+            this.dataGridViewRound.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridViewRound_CellDoubleClick);
             this.dataGridViewRound.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.dataGridViewRound_CellFormatting);
             // 
             // tabPage1

@@ -62,7 +62,7 @@ namespace belratec
 		{
 		}
 
-		private void toolStripButton2_Click(object sender, EventArgs e)
+		private void toolStripButtonRefresh_Click(object sender, EventArgs e)
 		{
 			Program.main.cmd.SendCommand("MEMory:DATA:ROUNd? " + _sIdx.ToString() + "\r\n");
 			Program.main.cmd.SendCommand("MEMory:DATA:REC:STRing:VA? " + _sIdx.ToString() + "\r\n");
@@ -132,13 +132,13 @@ namespace belratec
 				return;
 			}
 
-			BRound issueItem = ((BRound)dataGridViewRound.SelectedRows[0].DataBoundItem);
+			BRound round = ((BRound)dataGridViewRound.SelectedRows[0].DataBoundItem);
 			// Opening needs either a cached copy (TransferTime past its default) or a live device
 			// to fetch from. The last argument is true when the round changed after it was last
 			// transferred.
-			if (issueItem.TransferTime > DateTime.MinValue || Program.main.cmd.IsOnline)
+			if (round.TransferTime > DateTime.MinValue || Program.main.cmd.IsOnline)
 			{
-				Program.main.ShowRecImList(_sIdx, _sName, (int)issueItem.RoundIdx, issueItem.ModTime > issueItem.TransferTime);
+				Program.main.ShowRecImList(_sIdx, _sName, (int)round.RoundIdx, round.ModTime > round.TransferTime);
 			}
 			else
 			{
@@ -169,7 +169,7 @@ namespace belratec
 		{
 
 		}
-		private void toolStripButton5_Click(object sender, EventArgs e)
+		private void toolStripButtonUpdateAllRound_Click(object sender, EventArgs e)
 		{
 			tabPage1.SelectedTab = tabPageRound;
 			DBManager.StringUpdateAllRound(_sIdx);
@@ -178,10 +178,10 @@ namespace belratec
 		{
 			foreach (DataGridViewRow r in dataGridViewRound.Rows)
 			{
-				BRound issueItem = (BRound)r.DataBoundItem;
-				if (issueItem.TransferTime > DateTime.MinValue || Program.main.cmd.IsOnline)
+				BRound round = (BRound)r.DataBoundItem;
+				if (round.TransferTime > DateTime.MinValue || Program.main.cmd.IsOnline)
 				{
-					Program.main.ShowRecImList(_sIdx, _sName, (int)issueItem.RoundIdx, issueItem.ModTime > issueItem.TransferTime);
+					Program.main.ShowRecImList(_sIdx, _sName, (int)round.RoundIdx, round.ModTime > round.TransferTime);
 				}
 				else
 				{
@@ -190,7 +190,7 @@ namespace belratec
 			}
 		}
 
-		private void dataGridView1_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+		private void dataGridViewRound_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
 		{
 			//그리드 선택을 안했으면
 			if (dataGridViewRound.SelectedRows.Count <= 0 || dataGridViewRound.SelectedRows[0] == null)
@@ -198,10 +198,10 @@ namespace belratec
 				return;
 			}
 
-			BRound issueItem = ((BRound)dataGridViewRound.SelectedRows[0].DataBoundItem);
-			if (issueItem.TransferTime > DateTime.MinValue || Program.main.cmd.IsOnline)
+			BRound round = ((BRound)dataGridViewRound.SelectedRows[0].DataBoundItem);
+			if (round.TransferTime > DateTime.MinValue || Program.main.cmd.IsOnline)
 			{
-				Program.main.ShowRecImList(_sIdx, _sName, (int)issueItem.RoundIdx, issueItem.ModTime > issueItem.TransferTime);
+				Program.main.ShowRecImList(_sIdx, _sName, (int)round.RoundIdx, round.ModTime > round.TransferTime);
 			}
 			else
 			{
@@ -425,8 +425,8 @@ namespace belratec
 				return;
 			}
 
-			BRecIm issueItem = ((BRecIm)dataGridViewCell.SelectedRows[0].DataBoundItem);
-			Program.main.ShowRecImCellList(_sIdx, _sName, (int)issueItem.CellIdx, false);
+			BRecIm cell = ((BRecIm)dataGridViewCell.SelectedRows[0].DataBoundItem);
+			Program.main.ShowRecImCellList(_sIdx, _sName, (int)cell.CellIdx, false);
 		}
 
 		private void tabPage1_SelectedIndexChanged(object sender, EventArgs e)
@@ -735,26 +735,26 @@ namespace belratec
 			int cautionNum = 0;
 			int failNum = 0;
 			long totVolt=0;
-			foreach (BRecIm isi in b)
+			foreach (BRecIm rec in b)
 			{
-				ws.Cell("B" + row.ToString()).Value = isi.CellIdx;
-				ws.Cell("C" + row.ToString()).Value = isi.Impedance;
-				ws.Cell("D" + row.ToString()).Value = isi.Volt;
-				ws.Cell("E" + row.ToString()).Value = isi.Temp;
-				ws.Cell("F" + row.ToString()).Value = isi.Time;
+				ws.Cell("B" + row.ToString()).Value = rec.CellIdx;
+				ws.Cell("C" + row.ToString()).Value = rec.Impedance;
+				ws.Cell("D" + row.ToString()).Value = rec.Volt;
+				ws.Cell("E" + row.ToString()).Value = rec.Temp;
+				ws.Cell("F" + row.ToString()).Value = rec.Time;
 
 				// Ranking is checked from worst to best. Impedance above ImUp2 fails, impedance
 				// above ImUp1 is a caution, and voltage is judged only when impedance passes, so
 				// each cell lands in exactly one count. Both bounds are strict, so a cell exactly
 				// at ImUp2 is a caution, not a fail. With ImUp1 = 3000 and ImUp2 = 4000, a cell at
 				// 3500 is a caution.
-				if (bs.ImUp2 < isi.ImMicro) //불합격
+				if (bs.ImUp2 < rec.ImMicro) //불합격
 				{
 					ws.Cell("G" + row.ToString()).Value = Resources.RecStringImCell_MakeCellSheet_불합격;
 					ws.Range("B" + row.ToString() + ":G" + row.ToString()).Style.Fill.BackgroundColor = XLColor.FromColor(DrawUtil.Blend(Color.Red, Color.White, 85));
 					failNum++;
 				}
-				else if (bs.ImUp1 < isi.ImMicro) //경고
+				else if (bs.ImUp1 < rec.ImMicro) //경고
 				{
 					ws.Cell("G" + row.ToString()).Value = Resources.RecStringImCell_MakeCellSheet_경고;
 					ws.Range("B" + row.ToString() + ":G" + row.ToString()).Style.Fill.BackgroundColor = XLColor.FromColor(DrawUtil.Blend(Color.Orange, Color.White, 85));
@@ -764,7 +764,7 @@ namespace belratec
 				{
 					// A cell passes only when its voltage is strictly above VoltLo; a voltage
 					// equal to VoltLo is a caution. Both values are in millivolts.
-					if (bs.VoltLo < isi.VoltMilli) //합격
+					if (bs.VoltLo < rec.VoltMilli) //합격
 					{
 						ws.Cell("G" + row.ToString()).Value = Resources.RecStringImCell_MakeCellSheet_합격;
 						goodNum++;
@@ -777,7 +777,7 @@ namespace belratec
 					}
 				}
 				// Sums the millivolts of every record, whatever its result, into a long.
-				totVolt = totVolt + isi.VoltMilli;
+				totVolt = totVolt + rec.VoltMilli;
 				row++;
 			}
 
@@ -893,7 +893,7 @@ namespace belratec
 					return;
 				}
 
-				BRound issueItem = ((BRound)dataGridViewRound.SelectedRows[0].DataBoundItem);
+				BRound round = ((BRound)dataGridViewRound.SelectedRows[0].DataBoundItem);
 				
 				DialogResult dialogResult = MessageBox.Show(Resources.RoundList_toolStripButtonDelete_Click_정말_삭제하시겠습니까_, Resources.RoundList_toolStripButtonDelete_Click_슬롯_삭제, MessageBoxButtons.YesNo);
 				if (dialogResult == DialogResult.Yes)
@@ -901,9 +901,9 @@ namespace belratec
 					// Any open view of this round is closed before the device deletes it. The
 					// string list and this string's rounds are then requested again so the local
 					// copy catches up.
-					Program.main.CloseDockRound(issueItem.StringIdx, issueItem.RoundIdx);
+					Program.main.CloseDockRound(round.StringIdx, round.RoundIdx);
 
-					Program.main.cmd.SendCommand("MEMory:DELete:ROUNd " + issueItem.StringIdx.ToString() + "," + issueItem.RoundIdx.ToString() + "\r\n");
+					Program.main.cmd.SendCommand("MEMory:DELete:ROUNd " + round.StringIdx.ToString() + "," + round.RoundIdx.ToString() + "\r\n");
 					Program.main.cmd.SendCommand("MEMory:DATA:STRing?\r\n");
 					Program.main.cmd.SendCommand("MEMory:DATA:ROUNd? " + _sIdx.ToString() + "\r\n");
 				}
@@ -917,21 +917,21 @@ namespace belratec
 					return;
 				}
 
-				BRecVa issueItem = ((BRecVa)dataGridViewVa.SelectedRows[0].DataBoundItem);
+				BRecVa record = ((BRecVa)dataGridViewVa.SelectedRows[0].DataBoundItem);
 
 				DialogResult dialogResult = MessageBox.Show(Resources.RoundList_toolStripButtonDelete_Click_VA_레코드_삭제, Resources.RoundList_toolStripButtonDelete_Click_VA_레코드_삭제, MessageBoxButtons.YesNo);
 				if (dialogResult == DialogResult.Yes)
 				{
 					// Removes a single record by its device index Idx, which is a hidden column in
 					// the grid.
-					Program.main.cmd.SendCommand("MEMory:DELete:REC:STRing:VA " + issueItem.StringIdx.ToString() + "," + issueItem.Idx.ToString() + "\r\n");
+					Program.main.cmd.SendCommand("MEMory:DELete:REC:STRing:VA " + record.StringIdx.ToString() + "," + record.Idx.ToString() + "\r\n");
 					Program.main.cmd.SendCommand("MEMory:DATA:REC:STRing:VA? " + _sIdx.ToString() + "\r\n");
 				}
 			}
 		}
 
 		//Va 데이터 비우기
-		private void toolStripButton5_Click_1(object sender, EventArgs e)
+		private void toolStripButton5_Click(object sender, EventArgs e)
 		{
 			DialogResult dialogResult = MessageBox.Show(Resources.RoundList_toolStripButton5_Click_1_VA_레코드_비우기, Resources.RoundList_toolStripButton5_Click_1_VA_레코드_비우기, MessageBoxButtons.YesNo);
 			if (dialogResult == DialogResult.Yes)

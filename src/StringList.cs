@@ -36,10 +36,9 @@ namespace belratec
         /// <summary>
         /// 스트링 목록 전송 요청
         /// </summary>
-        private void toolStripButton1_Click(object sender, EventArgs e)
+        private void toolStripButtonRefresh_Click(object sender, EventArgs e)
         {
-            // Wired to toolStripButtonRefresh, not toolStripButton1. It only sends the request,
-            // and the grid is not touched here.
+            // It only sends the request, and the grid is not touched here.
             Program.main.cmd.SendCommand("MEMory:DATA:STRing?\r\n");
         }
 
@@ -487,7 +486,7 @@ namespace belratec
         /// <summary>
         /// 전체 동기화
         /// </summary>
-        private void toolStripButton1_Click_1(object sender, EventArgs e)
+        private void toolStripButton1_Click(object sender, EventArgs e)
         {
             if (DialogResult.Yes ==
                 MessageBox.Show(

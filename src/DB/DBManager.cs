@@ -24,8 +24,8 @@ namespace belratec.DB
         using (var ctx = new RecEntities())
             {
                 ctx.BString.Load();
-                var isns1 = ctx.BString.First( x => x.DevSerialNum == devSerialNum && x.StringIdx == stringIdx );
-                isns1.VaTransferTime = DateTime.Now;
+                var stored = ctx.BString.First( x => x.DevSerialNum == devSerialNum && x.StringIdx == stringIdx );
+                stored.VaTransferTime = DateTime.Now;
                 ctx.SaveChanges();
             }
         }
@@ -49,12 +49,12 @@ namespace belratec.DB
 
                     // First throws when the string row is absent. Callers reach this only after
                     // the string itself has been synced.
-                    var isns1 = ctx.BString.First(x => x.DevSerialNum == devSerialNum && x.StringIdx == stringIdx);
+                    var stored = ctx.BString.First(x => x.DevSerialNum == devSerialNum && x.StringIdx == stringIdx);
                     // VaModTime of DateTime.MinValue, used when the device date was unparseable,
                     // always passes this check.
-                    if (isns1.VaModTime <= isns1.VaTransferTime)
+                    if (stored.VaModTime <= stored.VaTransferTime)
                     {
-                        isns1.TransferTime = DateTime.Now;
+                        stored.TransferTime = DateTime.Now;
                         ctx.SaveChanges();
                     }
                 }
@@ -102,9 +102,9 @@ namespace belratec.DB
                     && x.RoundIdx == roundIdx) != 0)
                 {
 
-                    var isns1 = ctx.BRound.First(x => x.DevSerialNum == devSerialNum && x.StringIdx == stringIdx
+                    var stored = ctx.BRound.First(x => x.DevSerialNum == devSerialNum && x.StringIdx == stringIdx
                     && x.RoundIdx == roundIdx);
-                    isns1.TransferTime = DateTime.Now;
+                    stored.TransferTime = DateTime.Now;
                     ctx.SaveChanges();
                 }
                 // This runs after SaveChanges and opens its own context, so it sees the new round
@@ -310,28 +310,28 @@ namespace belratec.DB
                             }
                             else
                             {
-                                var isns1 =
+                                var stored =
                                     ctx.BString.First(x => x.StringIdx == bline.StringIdx && x.DevSerialNum == bline.DevSerialNum);
                                 // A different device ModTime means the string was edited on the
                                 // device. An equal one leaves the stored row and its transfer
                                 // state as they are.
-                                if (isns1.ModTime != bline.ModTime)
+                                if (stored.ModTime != bline.ModTime)
                                 {
-                                    isns1.StringIdx = bline.StringIdx;
-                                    isns1.NumOfCell = bline.NumOfCell;
-                                    isns1.ImRef = bline.ImRef;
-                                    isns1.ImUp1 = bline.ImUp1;
-                                    isns1.ImUp2 = bline.ImUp2;
-                                    isns1.VoltRef = bline.VoltRef;
-                                    isns1.VoltLo = bline.VoltLo;
-                                    isns1.Name = bline.Name;
-                                    isns1.Model = bline.Model;
-                                    isns1.ModTime = bline.ModTime;
-                                    isns1.VaModTime = bline.VaModTime;
+                                    stored.StringIdx = bline.StringIdx;
+                                    stored.NumOfCell = bline.NumOfCell;
+                                    stored.ImRef = bline.ImRef;
+                                    stored.ImUp1 = bline.ImUp1;
+                                    stored.ImUp2 = bline.ImUp2;
+                                    stored.VoltRef = bline.VoltRef;
+                                    stored.VoltLo = bline.VoltLo;
+                                    stored.Name = bline.Name;
+                                    stored.Model = bline.Model;
+                                    stored.ModTime = bline.ModTime;
+                                    stored.VaModTime = bline.VaModTime;
                                     // Both transfer times are reset, so the rounds and the
                                     // voltage/current records are fetched again.
-                                    isns1.TransferTime = System.DateTime.MinValue;
-                                    isns1.VaTransferTime = System.DateTime.MinValue;
+                                    stored.TransferTime = System.DateTime.MinValue;
+                                    stored.VaTransferTime = System.DateTime.MinValue;
                                 }
                             }
                         }
@@ -392,23 +392,23 @@ namespace belratec.DB
                             }
                             else
                             {
-                                var isns1 = ctx.BRound.First(x => x.DevSerialNum == bline.DevSerialNum && x.StringIdx == bline.StringIdx && x.RoundIdx == bline.RoundIdx);
+                                var stored = ctx.BRound.First(x => x.DevSerialNum == bline.DevSerialNum && x.StringIdx == bline.StringIdx && x.RoundIdx == bline.RoundIdx);
                                 // For a changed round the old cell readings are dropped. With
                                 // TransferTime at MinValue, StringUpdateAllRound requests them
                                 // again.
-                                if (isns1.ModTime != bline.ModTime)
+                                if (stored.ModTime != bline.ModTime)
                                 {
-                                    isns1.StringIdx = bline.StringIdx;
-                                    isns1.DevSerialNum = bline.DevSerialNum;
-                                    isns1.ImAvg = bline.ImAvg;
-                                    isns1.NumOfRec = bline.NumOfRec;
-                                    isns1.RoundIdx = bline.RoundIdx;
-                                    isns1.ModTime = bline.ModTime;
-                                    isns1.TransferTime = DateTime.MinValue;
-                                    var pLiist = ctx.BRecIm.Where(x => x.DevSerialNum == Program.main.cmd.CurrentDevSerialNum && x.StringIdx == isns1.StringIdx && x.RoundIdx == isns1.RoundIdx).ToList();
-                                    for (var i = pLiist.Count - 1; i >= 0; i--)
+                                    stored.StringIdx = bline.StringIdx;
+                                    stored.DevSerialNum = bline.DevSerialNum;
+                                    stored.ImAvg = bline.ImAvg;
+                                    stored.NumOfRec = bline.NumOfRec;
+                                    stored.RoundIdx = bline.RoundIdx;
+                                    stored.ModTime = bline.ModTime;
+                                    stored.TransferTime = DateTime.MinValue;
+                                    var recList = ctx.BRecIm.Where(x => x.DevSerialNum == Program.main.cmd.CurrentDevSerialNum && x.StringIdx == stored.StringIdx && x.RoundIdx == stored.RoundIdx).ToList();
+                                    for (var i = recList.Count - 1; i >= 0; i--)
                                     {
-                                        ctx.BRecIm.Remove(pLiist[i]);
+                                        ctx.BRecIm.Remove(recList[i]);
                                     }
                                 }
                             }

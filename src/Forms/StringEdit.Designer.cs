@@ -131,7 +131,7 @@ namespace belratec.Forms
             resources.GetString("comboBoxUp2.Items1")});
             this.comboBoxUp2.Name = "comboBoxUp2";
             this.comboBoxUp2.SelectedIndexChanged += new System.EventHandler(this.comboBoxIm_SelectedIndexChanged);
-            this.comboBoxUp2.Leave += new System.EventHandler(this.comboBoxRef_Leave);
+            this.comboBoxUp2.Leave += new System.EventHandler(this.comboBoxIm_Leave);
             // 
             // comboBoxUp1
             // 
@@ -143,7 +143,7 @@ namespace belratec.Forms
             resources.GetString("comboBoxUp1.Items1")});
             this.comboBoxUp1.Name = "comboBoxUp1";
             this.comboBoxUp1.SelectedIndexChanged += new System.EventHandler(this.comboBoxIm_SelectedIndexChanged);
-            this.comboBoxUp1.Leave += new System.EventHandler(this.comboBoxRef_Leave);
+            this.comboBoxUp1.Leave += new System.EventHandler(this.comboBoxIm_Leave);
             // 
             // groupBox2
             // 
@@ -192,7 +192,7 @@ namespace belratec.Forms
             resources.GetString("comboBoxImRef.Items1")});
             this.comboBoxImRef.Name = "comboBoxImRef";
             this.comboBoxImRef.SelectedIndexChanged += new System.EventHandler(this.comboBoxIm_SelectedIndexChanged);
-            this.comboBoxImRef.Leave += new System.EventHandler(this.comboBoxRef_Leave);
+            this.comboBoxImRef.Leave += new System.EventHandler(this.comboBoxIm_Leave);
             // 
             // textBoxVoRef
             // 

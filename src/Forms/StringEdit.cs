@@ -530,7 +530,7 @@ namespace belratec.Forms
         /// <summary>
         /// Applies the same rewrite when a unit box loses focus.
         /// </summary>
-        private void comboBoxRef_Leave(object sender, EventArgs e)
+        private void comboBoxIm_Leave(object sender, EventArgs e)
         {
             ComboBox cb = sender as ComboBox;
             TextBox tb = textBoxImRef;

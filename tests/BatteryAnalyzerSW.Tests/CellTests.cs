@@ -19,7 +19,7 @@ namespace belratec.Tests
         public void CellHistory()
         {
             var rounds = RoundTests.OpenRounds(out var form);
-            Harness.Ui(() => Harness.Click(rounds, "toolStripButton5_Click"));
+            Harness.Ui(() => Harness.Click(rounds, "toolStripButtonUpdateAllRound_Click"));
             Harness.Idle(form);
             // A stored time finer than the chart's millisecond still finds its record.
             Harness.Db(db =>

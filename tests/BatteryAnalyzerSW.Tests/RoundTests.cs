@@ -61,10 +61,10 @@ namespace belratec.Tests
         public void DownloadAllRounds()
         {
             var rounds = OpenRounds(out var form);
-            Harness.Ui(() => Harness.Click(rounds, "toolStripButton5_Click"));
+            Harness.Ui(() => Harness.Click(rounds, "toolStripButtonUpdateAllRound_Click"));
             Harness.Idle(form);
             Assert.Equal(24, Harness.Db(db => db.BRecIm.Count(r => r.DevSerialNum == form.cmd.CurrentDevSerialNum && r.StringIdx == 1)));
-            Harness.Ui(() => Harness.Click(rounds, "toolStripButton2_Click"));
+            Harness.Ui(() => Harness.Click(rounds, "toolStripButtonRefresh_Click"));
             Harness.Idle(form);
             Harness.Ui(() =>
             {
@@ -83,7 +83,7 @@ namespace belratec.Tests
         public void CellTabOpensHistory()
         {
             var rounds = OpenRounds(out var form);
-            Harness.Ui(() => Harness.Click(rounds, "toolStripButton5_Click"));
+            Harness.Ui(() => Harness.Click(rounds, "toolStripButtonUpdateAllRound_Click"));
             Harness.Idle(form);
             var cells = Grid(rounds, "dataGridViewCell");
             Harness.Ui(() => Harness.Field<TabControl>(rounds, "tabPage1").SelectedIndex = 1);
@@ -118,7 +118,7 @@ namespace belratec.Tests
             Assert.Equal(1, Harness.Analyzer.Memory.String(1).Va.Count);
             Assert.Equal(1, Harness.Db(db => db.BRecVa.Count(r => r.DevSerialNum == serial && r.StringIdx == 1)));
 
-            Confirm(rounds, "toolStripButton5_Click_1", "Clear all V·A records");
+            Confirm(rounds, "toolStripButton5_Click", "Clear all V·A records");
             Harness.Idle(form);
             Assert.Equal(0, Harness.Db(db => db.BRecVa.Count(r => r.DevSerialNum == serial && r.StringIdx == 1)));
             Assert.Equal(0, Harness.Ui(() => Grid(rounds, "dataGridViewVa").Rows.Count));
@@ -133,7 +133,7 @@ namespace belratec.Tests
         public void ExportStringWorkbook()
         {
             var rounds = OpenRounds(out var form);
-            Harness.Ui(() => Harness.Click(rounds, "toolStripButton5_Click"));
+            Harness.Ui(() => Harness.Click(rounds, "toolStripButtonUpdateAllRound_Click"));
             Harness.Idle(form);
             var path = Path.Combine(Harness.DataDir, "string.xlsx");
             Export(rounds, path);

@@ -40,7 +40,7 @@ namespace belratec.Tests
             var form = Harness.Connect();
             Harness.Analyzer.Memory.String(1).Name = "Renamed";
             Harness.Analyzer.Memory.String(1).ModTime = Harness.Analyzer.Memory.Now;
-            Harness.Ui(() => Harness.Click(form.StringList, "toolStripButton1_Click"));
+            Harness.Ui(() => Harness.Click(form.StringList, "toolStripButtonRefresh_Click"));
             Harness.Idle(form);
             Assert.Equal("Renamed", Harness.Ui(() => Grid(form).Rows[0].Cells["Name"].Value));
             Harness.Close(form);
@@ -55,7 +55,7 @@ namespace belratec.Tests
         {
             var form = Harness.Connect();
             var serial = form.cmd.CurrentDevSerialNum;
-            var click = Harness.Begin(() => Harness.Click(form.StringList, "toolStripButton1_Click_1"));
+            var click = Harness.Begin(() => Harness.Click(form.StringList, "toolStripButton1_Click"));
             Harness.Answer("Full sync", DialogResult.Yes);
             Harness.End(click);
             Harness.WaitUntil(() => Harness.Received("MEMory:DATA:STRing?") >= 1 && Harness.Db(db =>
