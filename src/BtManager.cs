@@ -32,8 +32,6 @@ namespace belratec
 				return;
 			}
 
-			var       mode = radio.Mode;
-			var       addr = radio.LocalAddress;
 			_client    = new BluetoothClient();
 			DeviceList = new BindingList<BluetoothDevice>();
 			var bgWorker = new BackgroundWorker

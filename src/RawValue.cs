@@ -30,7 +30,7 @@ namespace belratec
             sign = (rawData & 0x2) >> 1;
             exponent = (rawData & 0x1C) >> 2;
             unitFactor = (rawData & 0x1E0) >> 5;
-            unit = (rawData & 0x3E00) >> 9; ;
+            unit = (rawData & 0x3E00) >> 9;
             // count is 18 bits wide. 0x3FFFF (262143) marks a blank reading rather than a number.
             count = (rawData & 0xFFFFC000) >> 14;
         }
@@ -43,7 +43,7 @@ namespace belratec
             sign = (raw32 & 0x2) >> 1;
             exponent = (raw32 & 0x1C) >> 2;
             unitFactor = (raw32 & 0x1E0) >> 5;
-            unit = (raw32 & 0x3E00) >> 9; ;
+            unit = (raw32 & 0x3E00) >> 9;
             count = (raw32 & 0xFFFFC000) >> 14;
         }
 

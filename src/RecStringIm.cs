@@ -336,11 +336,11 @@ namespace belratec
             }
 
              // Reads axisY.Minimum and Maximum, so these must be set before this point.
-             axisY2.CustomLabels.Add(axisY.Minimum, (double)up1,
+             axisY2.CustomLabels.Add(axisY.Minimum, up1,
                                      "Pass", 0, LabelMarkStyle.None);
-             axisY2.CustomLabels.Add((double)up1, (double)up2,
+             axisY2.CustomLabels.Add(up1, up2,
                                      "Warn", 0, LabelMarkStyle.None);
-             axisY2.CustomLabels.Add((double)up2, axisY.Maximum,
+             axisY2.CustomLabels.Add(up2, axisY.Maximum,
                                      "Fail", 0, LabelMarkStyle.None);
 
 
@@ -464,7 +464,6 @@ namespace belratec
             this.chartRound.Series[1].XValueMember = "CellIdx";
             this.chartRound.Series[1].YValueMembers = "VoltMilli";
 
-            AxisColor = Color.FromArgb(134, 134, 134);
             // chart
             this.chartRound.ChartAreas[1].Name = "Volt";
             this.chartRound.Series[1].Color = Color.FromArgb(0, 124, 182);
@@ -493,9 +492,9 @@ namespace belratec
                     linelevel + 1.0 / 1000, temp.ValueToStr(true, 4));
             }
 
-            axisY2.CustomLabels.Add((double)axisY.Minimum, (double)lo,
+            axisY2.CustomLabels.Add(axisY.Minimum, lo,
                                     "Warn", 0, LabelMarkStyle.None);
-            axisY2.CustomLabels.Add((double)lo, (double)axisY.Maximum,
+            axisY2.CustomLabels.Add(lo, axisY.Maximum,
                                     "Pass", 0, LabelMarkStyle.None);
 
 

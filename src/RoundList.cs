@@ -671,7 +671,7 @@ namespace belratec
 			ws2.PageSetup.Margins.Bottom = 0.7480314960629921;
 			ws2.PageSetup.Margins.Left = 0.23622047244094488;
 			ws2.PageSetup.Margins.Right = 0.23622047244094488;
-			ws2.PageSetup.PrintAreas.Add("A1:F" + row.ToString()); ;
+			ws2.PageSetup.PrintAreas.Add("A1:F" + row.ToString());
 		}
 
 		public static void MakeRoundSheet(XLWorkbook wb, BRound s, BString bs)
@@ -798,8 +798,8 @@ namespace belratec
 			// unmeasured cells lower the average. Records summing 12000 mV with NumOfCell 4 give 3
 			// V, even if only three cells have records. Floating-point division means NumOfCell 0
 			// yields infinity or NaN rather than an exception.
-			ws.Cell("G7").Value = ": " + new RawValue((double)(totVolt) / (double)(bs.NumOfCell) / 1000.0, RawValue.VOLT_RANGE.NONE, false);
-			ws.Cell("G8").Value = ": " + new RawValue((double)(totVolt)/1000.0, RawValue.VOLT_RANGE.NONE, false);
+			ws.Cell("G7").Value = ": " + new RawValue((double)totVolt / bs.NumOfCell / 1000.0, RawValue.VOLT_RANGE.NONE, false);
+			ws.Cell("G8").Value = ": " + new RawValue(totVolt / 1000.0, RawValue.VOLT_RANGE.NONE, false);
 			ws.Range("F2").Style.Font.Bold = true;
 
 			ws.Range("F2:G2").Merge();

@@ -540,13 +540,13 @@ namespace belratec
                     // 라운드 목록
                     if (str.ModTime > str.TransferTime)
                     {
-                        Program.main.cmd.SendCommand("MEMory:DATA:ROUNd? " + ((int)str.StringIdx).ToString() + "\r\n");
+                        Program.main.cmd.SendCommand("MEMory:DATA:ROUNd? " + str.StringIdx.ToString() + "\r\n");
                     }
 
                     // 라운드 가상 임피던스
                     if (str.VaModTime > str.VaTransferTime || str.VaTransferTime == DateTime.MinValue)
                     {
-                        Program.main.cmd.SendCommand("MEMory:DATA:REC:STRing:VA? " + ((int)str.StringIdx).ToString() + "\r\n");
+                        Program.main.cmd.SendCommand("MEMory:DATA:REC:STRing:VA? " + str.StringIdx.ToString() + "\r\n");
                     }
                 }
             }));

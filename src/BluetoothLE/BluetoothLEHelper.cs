@@ -72,7 +72,7 @@ namespace BluetoothLE
         public override void Flush()
         {
             Byte value;
-            while (ReadQueue.TryDequeue(out value)) { };
+            while (ReadQueue.TryDequeue(out value)) { }
 
             while (WriteQueue.TryDequeue(out value)) { }
 

@@ -60,7 +60,7 @@ namespace belratec.Forms
             // 데이터 열 고정 및 형식 변경
             DataGridViewCellStyle defaultStyle = new DataGridViewCellStyle();
             // Fixed-width font keeps numeric digits aligned in the columns.
-            defaultStyle.Font = new System.Drawing.Font("Consolas", (float)9, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            defaultStyle.Font = new System.Drawing.Font("Consolas", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             dataGridViewMetIm.RowsDefaultCellStyle = defaultStyle;
             dataGridViewMetIm.AllowUserToAddRows = false;
             dataGridViewMetIm.AllowUserToDeleteRows = false;
@@ -194,7 +194,7 @@ namespace belratec.Forms
         {
             // 데이터 열 고정 및 형식 변경
             DataGridViewCellStyle defaultStyle = new DataGridViewCellStyle();
-            defaultStyle.Font = new System.Drawing.Font("Consolas", (float)9, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            defaultStyle.Font = new System.Drawing.Font("Consolas", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             dataGridViewMetVa.RowsDefaultCellStyle = defaultStyle;
             dataGridViewMetVa.AllowUserToAddRows = false;
             dataGridViewMetVa.AllowUserToDeleteRows = false;

@@ -55,7 +55,7 @@ namespace belratec.Forms
 
                 // The control limits the count to 1–512, and a stored value outside that range
                 // throws here.
-                numericUpDownCell.Value = (decimal)bs.NumOfCell;
+                numericUpDownCell.Value = bs.NumOfCell;
 
                 // The unit is chosen by magnitude, so a stored 450000 opens as "0.45" at index 1.
                 ValueToTextBox(bs.ImRef, textBoxImRef, comboBoxImRef);
@@ -63,8 +63,8 @@ namespace belratec.Forms
                 ValueToTextBox(bs.ImUp2, textBoxUp2, comboBoxUp2);
 
                 // Voltages are held as 1000 times the displayed value, so 12000 shows as "12".
-                textBoxVoRef.Text = ((double)bs.VoltRef / 1000.0).ToString();
-                textBoxLo.Text = ((double)bs.VoltLo / 1000.0).ToString();
+                textBoxVoRef.Text = (bs.VoltRef / 1000.0).ToString();
+                textBoxLo.Text = (bs.VoltLo / 1000.0).ToString();
 
                 comboBox1.Items.Clear();
                 // An existing string keeps its index: idx is the only item and the box is
@@ -157,7 +157,7 @@ namespace belratec.Forms
             // 3,"New String","Unknown",20,4000,6000,9000,12000,10500; the CRLF terminator is added
             // only when it is sent.
             cmd.Append("MEMory:EDIT:STRing? ");
-            cmd.Append(Convert.ToInt32(idx));
+            cmd.Append(idx);
             cmd.Append(",\"");
             cmd.Append(Util.EncodeNonAsciiCharacters(textBoxName.Text.Trim()));
             cmd.Append("\",\"");
@@ -186,7 +186,7 @@ namespace belratec.Forms
             if (System.Threading.Thread.CurrentThread.CurrentUICulture.DisplayName == "한국어 (대한민국)")
             {
                 cmd.Append("아래의 정보로 스트링을 추가/편집 하시겠습니까?\r\n\r\n스트링 번호 : ");
-                cmd.Append(Convert.ToInt32(idx));
+                cmd.Append(idx);
                 cmd.Append("\r\n스트링 이름 : ");
                 cmd.Append(textBoxName.Text.Trim());
                 cmd.Append("\r\n배터리 모델 : ");
@@ -207,7 +207,7 @@ namespace belratec.Forms
             else
             {
                 cmd.Append("Do you want to add / edit an string with the following information\r\n\r\nString index : ");
-                cmd.Append(Convert.ToInt32(idx));
+                cmd.Append(idx);
                 cmd.Append("\r\nString Name : ");
                 cmd.Append(textBoxName.Text.Trim());
                 cmd.Append("\r\nModel : ");

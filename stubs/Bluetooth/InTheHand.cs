@@ -30,20 +30,9 @@ namespace InTheHand.Net
 
 namespace InTheHand.Net.Bluetooth
 {
-    public enum RadioMode
-    {
-        PowerOff,
-        Connectable,
-        Discoverable
-    }
-
     public class BluetoothRadio
     {
         public static BluetoothRadio Default => StandInRadio.Present ? new BluetoothRadio() : null;
-
-        public RadioMode Mode => RadioMode.Connectable;
-
-        public BluetoothAddress LocalAddress => new BluetoothAddress(0x0000DEADBEEF);
     }
 
     public static class BluetoothService
