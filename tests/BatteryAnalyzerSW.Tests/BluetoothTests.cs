@@ -47,7 +47,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// C1, C2, C3, C7: discovery lists the classic analyzers and the LE one (not the headset);
+        /// Discovery lists the classic analyzers and the LE one (not the headset);
         /// connecting pairs and reaches the string list, an online session works, and after
         /// Disconnect the list fills again.
         /// </summary>
@@ -71,7 +71,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// C3: the LE analyzer connects through its GATT serial service and an online session
+        /// The LE analyzer connects through its GATT serial service and an online session
         /// works through it.
         /// </summary>
         [Fact]
@@ -88,7 +88,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// C3: the LE link's stream reads and sends at the offset it is given.
+        /// The LE link's stream reads and sends at the offset it is given.
         /// </summary>
         [Fact]
         public void LeStreamKeepsOffsets()
@@ -104,7 +104,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// C3: an analyzer that cannot be reached shows the failure message.
+        /// An analyzer that cannot be reached shows the failure message.
         /// </summary>
         [Fact]
         public void FailedConnectionShowsMessage()

@@ -12,7 +12,7 @@ namespace belratec.Tests
     public class CellTests
     {
         /// <summary>
-        /// H1: one cell across rounds: the grid with its colours, one chart point per round with
+        /// One cell across rounds: the grid with its colours, one chart point per round with
         /// its tooltip, the sort menu, the export and the chart capture.
         /// </summary>
         [Fact]

@@ -68,7 +68,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// C4, L1: connecting over the serial port asks *idn?, sets the analyzer's clock and
+        /// Connecting over the serial port asks *idn?, sets the analyzer's clock and
         /// reads the string list into the database and the grid.
         /// </summary>
         [Fact]
@@ -83,7 +83,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// L2: the Wait window shows while commands are pending, and its cancel drops the queue.
+        /// The Wait window shows while commands are pending, and its cancel drops the queue.
         /// </summary>
         [Fact]
         public void WaitWindowCancelDropsQueue()
@@ -103,7 +103,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// C7: Disconnect closes the panes, shows a fresh connect pane and closes the link.
+        /// Disconnect closes the panes, shows a fresh connect pane and closes the link.
         /// </summary>
         [Fact]
         public void DisconnectShowsConnectPane()

@@ -9,7 +9,7 @@ namespace belratec.Tests
     public class MeterTests
     {
         /// <summary>
-        /// M1, M2, M3: the meter pane reads both record lists, deletes and clears each list once
+        /// The meter pane reads both record lists, deletes and clears each list once
         /// confirmed, and exports the meter workbook.
         /// </summary>
         [Fact]

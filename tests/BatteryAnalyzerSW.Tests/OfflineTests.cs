@@ -37,7 +37,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// C5, R3, M1: a cached device is reviewed offline: its strings, the rounds with records
+        /// A cached device is reviewed offline: its strings, the rounds with records
         /// downloaded, the "no cached data" message for the others, and the meter records.
         /// </summary>
         [Fact]
@@ -69,7 +69,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// C6: a confirmed delete removes everything cached for the device and its list entry.
+        /// A confirmed delete removes everything cached for the device and its list entry.
         /// </summary>
         [Fact]
         public void DeleteCachedDevice()

@@ -56,7 +56,7 @@ namespace belratec.Tests
             (PointF)typeof(DataPoint).GetField("Position", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(point);
 
         /// <summary>
-        /// P1: the records grid colours pass, warning and fail rows, and a confirmed delete
+        /// The records grid colours pass, warning and fail rows, and a confirmed delete
         /// removes the record on the analyzer and in the grid.
         /// </summary>
         [Fact]
@@ -79,7 +79,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// P2: the chart has a line per area bound to the cells, the limit bands and labels, and
+        /// The chart has a line per area bound to the cells, the limit bands and labels, and
         /// hovering a point shows that cell's reading.
         /// </summary>
         [Fact]
@@ -97,7 +97,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// P3: the sort menu orders by impedance (highest first) and by voltage (lowest first).
+        /// The sort menu orders by impedance (highest first) and by voltage (lowest first).
         /// </summary>
         [Fact]
         public void SortMenu()
@@ -112,7 +112,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// P4, P5: the round sheet export and the chart capture write their files where the save
+        /// The round sheet export and the chart capture write their files where the save
         /// dialog says.
         /// </summary>
         [Fact]
@@ -142,7 +142,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// P6: the report shows user, place, the counts and the averages of the round's records;
+        /// The report shows user, place, the counts and the averages of the round's records;
         /// the untouched comment placeholder counts as no comment.
         /// </summary>
         [Fact]

@@ -55,7 +55,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// R2: download all fetches every pending round's records and the rounds turn green.
+        /// Download all fetches every pending round's records and the rounds turn green.
         /// </summary>
         [Fact]
         public void DownloadAllRounds()
@@ -76,7 +76,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// R4: the cell tab shows each cell's newest reading, highest impedance first, and a
+        /// The cell tab shows each cell's newest reading, highest impedance first, and a
         /// double-click opens that cell's history.
         /// </summary>
         [Fact]
@@ -98,7 +98,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// R5: deleting a round, deleting a V·A record and clearing the V·A records each go to
+        /// Deleting a round, deleting a V·A record and clearing the V·A records each go to
         /// the analyzer once confirmed, and the database follows.
         /// </summary>
         [Fact]
@@ -126,7 +126,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// R6: the string workbook holds the summary, the V·A sheet and a sheet per downloaded
+        /// The string workbook holds the summary, the V·A sheet and a sheet per downloaded
         /// round with its pass / warning / fail results.
         /// </summary>
         [Fact]

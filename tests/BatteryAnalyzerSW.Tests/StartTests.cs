@@ -11,7 +11,7 @@ namespace belratec.Tests
     public class StartTests
     {
         /// <summary>
-        /// S1: the program itself starts, writes both connection strings beside the exe and shows
+        /// The program itself starts, writes both connection strings beside the exe and shows
         /// its window; a second start finds the mutex taken.
         /// </summary>
         [Fact]
@@ -52,7 +52,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// S2: loading the window starts the update check with the download page option; the
+        /// Loading the window starts the update check with the download page option; the
         /// feed cannot be read here, so nothing is shown.
         /// </summary>
         [Fact]
@@ -67,7 +67,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// S4: the About box shows the program's name and version and closes with its button.
+        /// The About box shows the program's name and version and closes with its button.
         /// </summary>
         [Fact]
         public void AboutBoxShowsVersion()
@@ -82,7 +82,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// S5: once connected, the title names the analyzer and the toolbar offers Disconnect,
+        /// Once connected, the title names the analyzer and the toolbar offers Disconnect,
         /// the strings and the meter.
         /// </summary>
         [Fact]
@@ -96,7 +96,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// S6: closing the window stops transmission; a command queued afterwards is never sent.
+        /// Closing the window stops transmission; a command queued afterwards is never sent.
         /// </summary>
         [Fact]
         public void ClosingStopsTransmission()

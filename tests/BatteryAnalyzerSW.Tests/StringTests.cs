@@ -32,7 +32,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// T2: refresh asks for the string list again and the grid shows what changed.
+        /// Refresh asks for the string list again and the grid shows what changed.
         /// </summary>
         [Fact]
         public void RefreshShowsChangedString()
@@ -47,7 +47,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// T3, T1: full sync downloads every round's records and V·A records; the fully synced
+        /// Full sync downloads every round's records and V·A records; the fully synced
         /// strings turn green and the limits show in Ω and V.
         /// </summary>
         [Fact]
@@ -78,7 +78,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// T4: adding a string checks the name and the rising limits, the helper fills the upper
+        /// Adding a string checks the name and the rising limits, the helper fills the upper
         /// limits, and the confirmed command creates the string on the analyzer.
         /// </summary>
         [Fact]
@@ -105,7 +105,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// T5: editing a string starts from its values, marks a wrong voltage red, and sends the
+        /// Editing a string starts from its values, marks a wrong voltage red, and sends the
         /// changed limits.
         /// </summary>
         [Fact]
@@ -132,7 +132,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// T6: a confirmed delete removes the string on the analyzer and in the database.
+        /// A confirmed delete removes the string on the analyzer and in the database.
         /// </summary>
         [Fact]
         public void DeleteString()
@@ -150,7 +150,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// T7, R1: the rounds button opens the string's round pane, which downloads its rounds
+        /// The rounds button opens the string's round pane, which downloads its rounds
         /// and V·A records.
         /// </summary>
         [Fact]
@@ -168,7 +168,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// T8: the export writes the string list with formatted limits.
+        /// The export writes the string list with formatted limits.
         /// </summary>
         [Fact]
         public void ExportStringList()
@@ -189,7 +189,7 @@ namespace belratec.Tests
         }
 
         /// <summary>
-        /// T1: a negative value keeps its sign and takes the range of its size, so it fits the
+        /// A negative value keeps its sign and takes the range of its size, so it fits the
         /// 18-bit count of the packed word.
         /// </summary>
         [Fact]
