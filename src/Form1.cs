@@ -126,7 +126,7 @@ namespace belratec
             return null;
         }
 
-        public RecStringIm GetRecStrImListList(int stringIdx, int RoundIdx)
+        public RecStringIm GetRecStrImList(int stringIdx, int RoundIdx)
         {
             // Record panes are keyed by stringIdx * 100 + RoundIdx. For example, string 3 and
             // round 7 give 307. Keys stay distinct only while RoundIdx is within 0..99.

@@ -344,7 +344,7 @@ namespace belratec.Comm
             {
                 int s = int.Parse(m.Groups["s"].Value), r = int.Parse(m.Groups["r"].Value);
                 DBManager.SyncRecStrIm(reply, s, r, cnt);
-                var recList = main.GetRecStrImListList(s, r);
+                var recList = main.GetRecStrImList(s, r);
                 Refresh(recList, () => recList.LoadRecStrImList());
                 foreach (var cellList in main.RecCellLists.Where(c => c._sIdx == s).ToList())
                 {
