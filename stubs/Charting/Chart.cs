@@ -337,7 +337,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 g.SetClip(plot);
                 foreach (var strip in area.AxisY2.StripLines.Concat(area.AxisY.StripLines))
                 {
-                    float top = Y(strip.IntervalOffset + strip.StripWidth), bottom = Y(strip.IntervalOffset);
+                    // Kept inside the plot: Mono's System.Drawing misplaces a rectangle that runs millions of pixels past the bitmap.
+                    float top = Math.Max(plot.Top, Math.Min(plot.Bottom, Y(strip.IntervalOffset + strip.StripWidth)));
+                    float bottom = Math.Max(plot.Top, Math.Min(plot.Bottom, Y(strip.IntervalOffset)));
                     using (var brush = new SolidBrush(strip.BackColor))
                     {
                         g.FillRectangle(brush, plot.Left, top, plot.Width, bottom - top);
